@@ -1,0 +1,11 @@
+namespace HR.API.Installer.Shared.Utilities
+{
+    /// <summary>
+    /// Says whether an update targets the installer itself or the API.
+    /// </summary>
+    public enum UpdateType
+    {
+        HRAPI_Installer,
+        HRAPI
+    }
+}
