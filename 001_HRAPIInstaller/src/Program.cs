@@ -1,4 +1,3 @@
-using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors;
 
 using HR.API.Installer.Extensions;
@@ -34,11 +33,11 @@ internal static class Program
     [STAThread]
     private static void Main()
     {
-        // Written before the host is built, since CreateHostBuilder loads appsettings.json and
+        // Written before the host is built, since CreateHostBuilder loads appsettingsconfig.json and
         // binds it into myAppSettingsConfig.
         HR.API.Installer.Shared.Services.Files.FileService.CreateAppSettingsFile(Application.StartupPath);
 
-        // Logs go beside the executable, not the working directory that appsettings.json is read
+        // Logs go beside the executable, not the working directory that appsettingsconfig.json is read
         // from; the two can differ.
         string exeDirectory = AppDomain.CurrentDomain.BaseDirectory;
         string logFilePath = Path.Combine(exeDirectory, "logs");
@@ -192,7 +191,7 @@ internal static class Program
                 // Uses the current directory, which is not always the exe folder where the
                 // settings file was created.
                 config.SetBasePath(Directory.GetCurrentDirectory())
-                      .AddJsonFile("appsettings.json", optional: true, reloadOnChange: true)
+                      .AddJsonFile("appsettingsconfig.json", optional: true, reloadOnChange: true)
                       .AddEnvironmentVariables();
             })
             .ConfigureServices((context, services) =>

@@ -33,7 +33,7 @@ public static class ServiceCollectionExtensions
         services.AddTransient<IOsAdminService, OsAdminService>();
         services.AddTransient<IApiInstallOnIISService, ApiInstallOnIISService>();
         services.AddTransient<ISettingsService, SettingsService>();
-        services.AddTransient<IEpsilonPayrollRepo, EpsilonPayrollRepo>();
+        services.AddTransient<IEpsilonPayrollRepo, CalneniaPayrollRepo>();
 
     }
 }

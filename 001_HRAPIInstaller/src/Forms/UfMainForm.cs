@@ -1,9 +1,7 @@
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
-using DevExpress.Utils.Svg;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.FluentDesignSystem;
-using DevExpress.XtraBars.Helpers;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSplashScreen;
@@ -482,20 +480,7 @@ public partial class UfMainForm : FluentDesignForm
     /// </summary>
     public bool TryToDoPreliminaryAndLogicChecks(ProductKind _selectedProductKind, RichTextBox rtbResults)
     {
-        // Kinds not listed fall back to WebPortalSite.
-        var apiType = _selectedProductKind switch
-        {
-            ProductKind.PortalWeb or
-            ProductKind.PortalWebAndApi => ProductGroup.WebPortalSite,
-            ProductKind.WebAPI => ProductGroup.WebApi,
-            ProductKind.GenesisWeb or
-            ProductKind.GenesisConnectWebApiService => ProductGroup.GenesisStandalone,
-            ProductKind.GenesisWebAndSite or
-            ProductKind.GenesisConnectWebApiSiteAndService => ProductGroup.GenesisSite,
-            ProductKind.NonWeb => ProductGroup.ConnectWithCalnenia,
-            _ => ProductGroup.WebPortalSite,
-        };
-
+        var apiType = ToProductGroup(_selectedProductKind);
 
         // Clears earlier output and resets the colour before the new check. ReadOnly is lifted
         // only while the text changes.
@@ -521,6 +506,25 @@ public partial class UfMainForm : FluentDesignForm
         //actions for all products
         return hrapi != null && hrapi.IsValid;
     }
+
+    /// <summary>
+    /// The product group, and so the database engine, of each product kind.
+    /// </summary>
+    public static ProductGroup ToProductGroup(ProductKind productKind)
+    {
+        // ESS, and any kind not listed, falls back to the ESS group.
+        return productKind switch
+        {
+            ProductKind.Pylon => ProductGroup.PylonHRM_MSSQL,
+            ProductKind.ScanHRMS => ProductGroup.ScanHRMS_ORACLE,
+            ProductKind.PremiumHRM => ProductGroup.PremiumHRM_MSSQL,
+            ProductKind.HCM => ProductGroup.HCM_MSSQL,
+            ProductKind.HCMO => ProductGroup.HCM_ORACLE,
+            ProductKind.SHR => ProductGroup.SHR_MSSQL,
+            _ => ProductGroup.ESS,
+        };
+    }
+
     private async Task CheckForInstallerUPD()
     {
         //periment for 1 second, this is because the pop up messagebox max the main form and rendering a transparent form not attached at main.
@@ -530,16 +534,16 @@ public partial class UfMainForm : FluentDesignForm
         {
             UseWaitCursor = true;
             //Get for thw lastes update file
-            var updFile = await _updateFileService.GetUpdateFile(Program.myAppSettingsConfig, UpdateType.HRInstaller, SetupActions.ReinstallHRDATA);
+            var updFile = await _updateFileService.GetUpdateFile(Program.myAppSettingsConfig, UpdateType.HRAPI_Installer, SetupActions.IsUpdate);
             // Nothing happens when the service returns null or any status other than UpdateNeeds.
-            if (updFile != null && updFile.Status == UpdateFileStatus.UpdateNeeds)
+            if (updFile != null && updFile.Status == (int)UpdateStatusType.On)
             {
                 if (XtraMessageBox.Show(lookAndFeelInfo, string.Format(msgSelfUpd, updFile.Version[..^2]), "Ενημέρωση", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
                     bool downloaded = false;
 
                     //to assure we are async...
-                    Task.Run(async () => downloaded = await _updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRInstaller)).Wait();
+                    Task.Run(async () => downloaded = await _updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI_Installer)).Wait();
 
                     if (downloaded)
                     {

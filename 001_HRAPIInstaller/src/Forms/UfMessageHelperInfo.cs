@@ -49,16 +49,16 @@ namespace HR.API.Installer.Forms
             // empty.
             switch (messageInfoType)
             {
-                case MessageInfoType.DBInfoSQL:
+                case MessageInfoType.Database:
                     this.memInfo.Text = dbInfoSQL;
                     break;
-                case MessageInfoType.IISInfo:
+                case MessageInfoType.IIS:
                     this.memInfo.Text = iisInfo;
                     break;
-                case MessageInfoType.APIInfo:
+                case MessageInfoType.API_Settings:
                     this.memInfo.Text = apiInfo;
                     break;
-                case MessageInfoType.APIInfoMulti:
+                case MessageInfoType.API_SettingsAndMulti:
                     this.memInfo.Text = apiInfoMulti;
                     break;
             }

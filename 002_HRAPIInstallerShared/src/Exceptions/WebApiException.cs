@@ -39,8 +39,8 @@ namespace HR.API.Installer.Shared.Exceptions
         }
 
         /// <summary>
-        /// Wraps any exception. The status code and details are copied from a WebApiException, and
-        /// the status code from an HttpRequestException; other exceptions leave StatusCode null.
+        /// Wraps any exception. The status code and details are copied from a WebApiException; other
+        /// exceptions leave StatusCode null.
         /// </summary>
         public WebApiException(Exception exception)
             : base(exception.Message, exception)
@@ -54,10 +54,6 @@ namespace HR.API.Installer.Shared.Exceptions
                 // does not change the other.
                 foreach (var value in webApiException.Details)
                     Details.Add(value);
-            }
-            else if (exception is HttpRequestException httpRequestException)
-            {
-                StatusCode = httpRequestException.StatusCode;
             }
         }
 

@@ -23,7 +23,7 @@ namespace HR.API.Installer.Shared.Extension
         /// name. So HCM matches "HCM (SQL Server)" and not "HCM". With no match it returns default,
         /// which is the member with value 0 (Pylon for ProductKind) rather than null.
         /// </summary>
-        public static T? GetValueFromDescription<T>(string description) where T : Enum
+        public static T? GetValueFromDescription<T>(this string description) where T : Enum
         {
             foreach (var field in typeof(T).GetFields())
             {

@@ -116,10 +116,10 @@ namespace HR.API.Installer.Forms.UserControlForms
                 {
                     switch (planType)
                     {
-                        case ProductKind.SqlPersonnel:
-                        case ProductKind.SqlPayroll:
-                        case ProductKind.SqlApprovedAbsences:
-                        case ProductKind.SqlAll:
+                        case ProductKind.Pylon:
+                        case ProductKind.PremiumHRM:
+                        case ProductKind.HCM:
+                        case ProductKind.SHR:
                             var connSqlBackend = Utils.GetConnSqlBuild(backConn);
                             databaseServer = connSqlBackend.DataSource;
                             databaseUsername = connSqlBackend.UserID;

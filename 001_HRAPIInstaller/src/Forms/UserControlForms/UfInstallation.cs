@@ -1,6 +1,4 @@
-using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraSplashScreen;
 using HR.API.Installer.Helpers;
 using HR.API.Installer.Shared.Extension;
@@ -36,10 +34,10 @@ namespace HR.API.Installer.Forms.UserControlForms
         {
             switch (productKind)
             {
-                case ProductKind.Αpi_2013_Sql:
-                case ProductKind.Αpi_2015_Sql:
-                case ProductKind.Αpi_2022_Sql:
-                case ProductKind.Αpi_Oracle_Adonet:
+                case ProductKind.Pylon:
+                case ProductKind.PremiumHRM:
+                case ProductKind.HCM:
+                case ProductKind.SHR:
                     lblServer.Text = "Server";
                     lblServer.Location = new Point(20, lblServer.Location.Y);
                     lblDatabaseName.Text = "Database";
@@ -50,9 +48,9 @@ namespace HR.API.Installer.Forms.UserControlForms
                     lblPassword.Location = new Point(20, lblPassword.Location.Y);
                     break;
 
-                case ProductKind.Αpi_2010_Sql:
-                case ProductKind.Αpi_Oracle_Managed_ODP_NET:
-                case ProductKind.Αpi_Oracle_ODP_NET:
+                case ProductKind.ScanHRMS:
+                case ProductKind.HCMO:
+                case ProductKind.ESS:
                     lblServer.Text = "Host:Port";
                     lblServer.Location = new Point(8, lblServer.Location.Y);
                     lblDatabaseName.Text = "ServiceName or SID";
@@ -97,20 +95,20 @@ namespace HR.API.Installer.Forms.UserControlForms
             #region add to combobox items
 
             // productkind
-            cbSelectProduct.Properties.Items.Add(ProductKind.Αpi_2013_Sql.ToDescriptionString());
-            cbSelectProduct.Properties.Items.Add(ProductKind.Αpi_2010_Sql.ToDescriptionString());
-            cbSelectProduct.Properties.Items.Add(ProductKind.Αpi_2015_Sql.ToDescriptionString());
-            cbSelectProduct.Properties.Items.Add(ProductKind.Αpi_2022_Sql.ToDescriptionString());
+            cbSelectProduct.Properties.Items.Add(ProductKind.Pylon.ToDescriptionString());
+            cbSelectProduct.Properties.Items.Add(ProductKind.ScanHRMS.ToDescriptionString());
+            cbSelectProduct.Properties.Items.Add(ProductKind.PremiumHRM.ToDescriptionString());
+            cbSelectProduct.Properties.Items.Add(ProductKind.HCM.ToDescriptionString());
 
             // database kind
-            cbSelectProduct.Properties.Items.Add(ProductKind.Αpi_Oracle_Managed_ODP_NET.ToDescriptionString());
-            cbSelectProduct.Properties.Items.Add(ProductKind.Αpi_Oracle_ODP_NET.ToDescriptionString());
-            cbSelectProduct.Properties.Items.Add(ProductKind.Αpi_Oracle_Adonet.ToDescriptionString());
+            cbSelectProduct.Properties.Items.Add(ProductKind.HCMO.ToDescriptionString());
+            cbSelectProduct.Properties.Items.Add(ProductKind.ESS.ToDescriptionString());
+            cbSelectProduct.Properties.Items.Add(ProductKind.SHR.ToDescriptionString());
             #endregion
 
 
             // default
-            cbSelectProduct.SelectedItem = ProductKind.Αpi_2013_Sql.ToDescriptionString();
+            cbSelectProduct.SelectedItem = ProductKind.Pylon.ToDescriptionString();
         } // 'DoBasicInitilizations'
 
         void PromptUserToLoadPropablyPreviousSavedStatus()
@@ -156,14 +154,14 @@ namespace HR.API.Installer.Forms.UserControlForms
 
             if (MainForm != null && Program.myAppSettingsConfig != null)
             {
-                var updFile = await MainForm._updateFileService.GetUpdateFile(Program.myAppSettingsConfig, UpdateType.HR_API_2, SetupActions.Install);
+                var updFile = await MainForm._updateFileService.GetUpdateFile(Program.myAppSettingsConfig, UpdateType.HRAPI, SetupActions.IsInitSetup);
                 if (updFile != null && updFile.Status == (int)UpdateStatusType.On)
                 {
 
                     var downloaded = false;
                     Task.Run(async () =>
                     {
-                        downloaded = await MainForm._updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HR_API_2);
+                        downloaded = await MainForm._updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI);
                     }).Wait();
 
 
@@ -519,7 +517,7 @@ namespace HR.API.Installer.Forms.UserControlForms
             }
         }
 
-        ProductKind _selectedProductKind = ProductKind.Αpi_2013_Sql;
+        ProductKind _selectedProductKind = ProductKind.Pylon;
         private void CbSelectProduct_SelectedValueChanged(object sender, EventArgs e)
         {
             var cb = sender as ComboBoxEdit;
@@ -540,7 +538,7 @@ namespace HR.API.Installer.Forms.UserControlForms
 
         private void BtnInfoServer_Click(object sender, EventArgs e)
         {
-            var frm = new UfMessageHelperInfo(MessageInfoType.Server);
+            var frm = new UfMessageHelperInfo(MessageInfoType.Database);
             frm.ShowDialog(this);
         }
 
@@ -552,7 +550,7 @@ namespace HR.API.Installer.Forms.UserControlForms
 
         private void BtnInfoSettingsApi_Click(object sender, EventArgs e)
         {
-            var frm = new UfMessageHelperInfo(MessageInfoType.Settings_ApiAuth);
+            var frm = new UfMessageHelperInfo(MessageInfoType.API_Settings);
             frm.ShowDialog(this);
         }
 

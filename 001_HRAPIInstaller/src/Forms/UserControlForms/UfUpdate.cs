@@ -37,7 +37,7 @@ public partial class UfUpdate : XtraUserControl
 
     private async Task CheckForUPD()
     {
-        UpdateFile updFile = await _updateFileService.GetUpdateFile(Program.myAppSettingsConfig, UpdateType.HRAPI, SetupActions.Both_Install_and_Configurate);
+        UpdateFile updFile = await _updateFileService.GetUpdateFile(Program.myAppSettingsConfig, UpdateType.HRAPI, SetupActions.IsUpdate);
         if (updFile != null && updFile.Status == 1)
         {
             var result = XtraMessageBox.Show("Βρέθηκε νέα έκδοση HRAPI. Θέλετε να γίνει ενημέρωση;", "Ενημέρωση", MessageBoxButtons.YesNo);

@@ -613,7 +613,7 @@ namespace HR.API.Installer.Shared.Services.Files
                     {
                         appSettings.JWT.Secret = appSettingsConfig.SecretKey;
                     }
-                    appSettings.Backend.Type = Enum.GetName(appSettingsConfig.ProductKind);
+                    appSettings.Backend.Type = Enum.GetName(typeof(ProductKind), appSettingsConfig.ProductKind);
                     appSettings.Backend.ConnString = appSettingsConfig.ConnectionString;
                     appSettings.Backend.Usr = appSettingsConfig.APIUsername;
                     appSettings.Backend.Pwd = appSettingsConfig.APIPassword;

@@ -6,7 +6,7 @@ using System.Data;
 
 namespace HR.API.Installer.Shared.Services.Repositories
 {
-    public class CalneniaPayrollRepo : ICalneniaPayrollRepo
+    public class CalneniaPayrollRepo : IEpsilonPayrollRepo
     {
         /// <summary>
         /// Reads the licence serial from the first APP row; returns an empty string when there is

@@ -1,4 +1,3 @@
-using HR.API.Installer.Shared.Enumerations;
 using HR.API.Installer.Shared.Models;
 using HR.API.Installer.Shared.Models.Settings;
 using HR.API.Installer.Shared.Services.Files;
@@ -21,7 +20,7 @@ namespace HR.API.Installer.Shared.Services.Updater
 
         private readonly IEpsilonPayrollRepo _epsilonPayrollRepo;
 
-        private readonly string _endPoint = "https://updates.example/es/";
+        private readonly string _endPoint = Environment.GetEnvironmentVariable("HRAPI_UPDATE_ENDPOINT") ?? "https://updates.example/es/";
         public UpdateFileService(
             IEpsilonPayrollRepo epsilonPayrollRepo,
             ISQLServerAdmin sqlServerAdmin
@@ -69,10 +68,10 @@ namespace HR.API.Installer.Shared.Services.Updater
         {
 
             var APPNumber = updateType == UpdateType.HRAPI ? 19004 : 19005;
-            var appVersion = updateType == UpdateType.HRAPI ? (setupActions == SetupActions.install ? "0.0.0.0" : FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\EpsilonHR.API.exe")) : HR.API.Installer.Shared.Utilities.Utils.GetVersion();
+            var appVersion = updateType == UpdateType.HRAPI ? (setupActions == SetupActions.IsInitSetup ? "0.0.0.0" : FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\CalneniaHR.API.exe")) : HR.API.Installer.Shared.Utilities.Utils.GetVersion();
             var update = new UpdateFile();
-            string param = updateType == UpdateType.HRAPI && setupActions == SetupActions.install ? APPNumber.ToString() :
-                appSettingsConfig.ProductKind == ProductKindStatus.ePayroll ? _epsilonPayrollRepo.GetAppSerial(_sqlServerAdmin.GetSQLServerConnection(appSettingsConfig.DatabaseServer, appSettingsConfig.DatabaseUsername, appSettingsConfig.DatabasePassword, appSettingsConfig.DatabaseName)) : APPNumber.ToString();
+            string param = updateType == UpdateType.HRAPI && setupActions == SetupActions.IsInitSetup ? APPNumber.ToString() :
+                appSettingsConfig.ProductKind == ProductKind.Pylon ? _epsilonPayrollRepo.GetAppSerial(_sqlServerAdmin.GetSQLServerConnection(appSettingsConfig.DatabaseServer, appSettingsConfig.DatabaseUsername, appSettingsConfig.DatabasePassword, appSettingsConfig.DatabaseName)) : APPNumber.ToString();
             string url = $"{_endPoint}updatefile/{param}/{appVersion}/{APPNumber}";
             LogWriterClass.LogWrite(url);
             try

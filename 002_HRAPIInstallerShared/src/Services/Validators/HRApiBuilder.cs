@@ -1,4 +1,3 @@
-using HR.API.Installer.Shared.Enumerations;
 using HR.API.Installer.Shared.Models;
 using HR.API.Installer.Shared.Models.Settings;
 using HR.API.Installer.Shared.Services.ConnectivityService;
@@ -80,9 +79,13 @@ namespace HR.API.Installer.Shared.Services.Validators
                 {
                     case ProductGroup.ScanHRMS_ORACLE:
                     case ProductGroup.HCM_ORACLE:
+                    case ProductGroup.ESS:
                         errorForRules = HasOracleSQLConnection(productGroup, ref appSettingsConfig).
                             _hrapiValidationRules.HasOracleSQLServerConnection;
                         break;
+                    case ProductGroup.PylonHRM_MSSQL:
+                    case ProductGroup.PremiumHRM_MSSQL:
+                    case ProductGroup.HCM_MSSQL:
                     case ProductGroup.SHR_MSSQL:
                         errorForRules = HasMSSQLConnection(productGroup, ref appSettingsConfig).
                         _hrapiValidationRules.HasMSSQLServerConnection;
@@ -118,9 +121,13 @@ namespace HR.API.Installer.Shared.Services.Validators
             {
                 case ProductGroup.ScanHRMS_ORACLE:
                 case ProductGroup.HCM_ORACLE:
+                case ProductGroup.ESS:
                     hasDBConnection = HasOracleSQLConnection(productGroup, ref appSettingsConfig).
                         _hrapiValidationRules.HasOracleSQLServerConnection;
                     break;
+                case ProductGroup.PylonHRM_MSSQL:
+                case ProductGroup.PremiumHRM_MSSQL:
+                case ProductGroup.HCM_MSSQL:
                 case ProductGroup.SHR_MSSQL:
                     hasDBConnection = HasMSSQLConnection(productGroup, ref appSettingsConfig).
                         _hrapiValidationRules.HasMSSQLServerConnection;
@@ -197,8 +204,8 @@ namespace HR.API.Installer.Shared.Services.Validators
         {
             try
             {
-                string APIversion = FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\Epsilon.HR.API.dll");
-                string APPversion = FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\Epsilon.HR.API.exe");
+                string APIversion = FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\CalneniaHR.API.dll");
+                string APPversion = FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\CalneniaHR.API.exe");
                 ResultData rd;
                 if (APIversion != APPversion)
                 {

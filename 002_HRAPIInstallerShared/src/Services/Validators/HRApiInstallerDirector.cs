@@ -1,4 +1,3 @@
-using HR.API.Installer.Shared.Enumerations;
 using HR.API.Installer.Shared.Models;
 using HR.API.Installer.Shared.Models.Settings;
 using HR.API.Installer.Shared.Services.ConnectivityService;

@@ -1,0 +1,71 @@
+using HR.API.Installer.Forms;
+using HR.API.Installer.Forms.UserControlForms;
+using HR.API.Installer.Shared.Extension;
+using HR.API.Installer.Shared.Services.Files;
+using HR.API.Installer.Shared.Services.IISService;
+using HR.API.Installer.Shared.Utilities;
+using System.Reflection;
+
+namespace HRAPIInstaller.Tests;
+
+/// <summary>
+/// The update jobs against the update-service stand-in and its self-extracting packages.
+/// </summary>
+public class UpdateTests
+{
+    static Task Invoke(object owner, string method) =>
+        (Task)owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, null);
+
+    static void Forget(params string[] paths)
+    {
+        foreach (var path in paths.Select(p => Path.Combine(Env.StartupPath, p)))
+        {
+            if (Directory.Exists(path)) Directory.Delete(path, true);
+            if (File.Exists(path)) File.Delete(path);
+        }
+    }
+
+    [Fact]
+    public void ApiUpdateMovesTheNewerPackageIntoTheSiteAndRestartsIt()
+    {
+        using var server = new UpdateServer();
+        var installation = Env.ConnectedInstallation("1.0.0.0");
+        server.AddPackage(19004, "2.0.0.0", Env.ApiFolder(Env.NewDir(), "2.0.0.0", 55));
+        Forget("HRAPI", Utils.HRAPIupd);
+
+        var dialogs = Ui.Run(async () =>
+        {
+            Env.Start(installation).ShowUpdaterForm();
+            await Invoke(UfUpdate._instance, "CheckForUPD");
+            await Invoke(UfUpdate._instance, "CheckForUPD");
+        }, DialogResult.Yes, DialogResult.OK, DialogResult.OK);
+
+        Assert.Equal(new[] { "Βρέθηκε νέα έκδοση HRAPI. Θέλετε να γίνει ενημέρωση;", "Το Calnenia HR API εγκαταστάθηκε με επιτυχία.",
+            "Δεν υπάρχει νεότερη έκδοση." }, dialogs);
+        Assert.Equal("2.0.0.0", FileService.GetFileVersion(Path.Combine(installation.PathToInstall, "CalneniaHR.API.exe")));
+        var apiSettings = FileService.GetApiSettings(installation.PathToInstall);
+        Assert.Equal(Utils.GetAudience(), apiSettings.JWT.ValidAudience);
+        Assert.Equal(Env.OracleConnString, apiSettings.Backend.ConnString.Decrypt());
+        Assert.True(new AdminIIS().IsApplicationPoolRunning("hrapi"));
+    }
+
+    [Fact]
+    public void NewerInstallerIsOfferedWithItsVersionThenDownloadedAndStarted()
+    {
+        using var server = new UpdateServer();
+        var installation = Env.ConnectedInstallation();
+        string content = Env.NewDir();
+        File.WriteAllText(Path.Combine(content, "installer-marker.txt"), "new installer");
+        string package = server.AddPackage(19005, "9.9.9.0", content);
+        Forget("HRAPI", Utils.HRInstaller);
+
+        var dialogs = Ui.Run(async () =>
+        {
+            await Invoke(Env.Start(installation), "CheckForInstallerUPD");
+            await Ui.Until(() => File.Exists(Path.Combine(Env.StartupPath, "HRAPI", "installer-marker.txt")));
+        }, DialogResult.Yes);
+
+        Assert.Contains("(v9.9.9)", Assert.Single(dialogs));
+        Assert.Equal(File.ReadAllBytes(package), File.ReadAllBytes(Path.Combine(Env.StartupPath, Utils.HRInstaller)));
+    }
+}
