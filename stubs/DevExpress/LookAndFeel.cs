@@ -14,9 +14,10 @@ public class UserLookAndFeel
     /// <summary>The application-wide look and feel.</summary>
     public static UserLookAndFeel Default { get; } = new UserLookAndFeel(null);
 
-    public UserLookAndFeel(object? owner) => Owner = owner;
+    public UserLookAndFeel(object? owner)
+    {
+    }
 
-    public object? Owner { get; }
     public LookAndFeelStyle Style { get; set; }
     public string? SkinName { get; set; }
     public bool UseDefaultLookAndFeel { get; set; } = true;

@@ -8,7 +8,6 @@ public enum DefaultBoolean
 {
     Default,
     True,
-    False,
 }
 
 /// <summary>How an editor's value is formatted. Accepted and ignored.</summary>

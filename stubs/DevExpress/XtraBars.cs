@@ -8,9 +8,9 @@ namespace DevExpress.XtraBars;
 /// <summary>Data of a bar item click.</summary>
 public class ItemClickEventArgs : EventArgs
 {
-    public ItemClickEventArgs(BarItem item) => Item = item;
-
-    public BarItem Item { get; }
+    public ItemClickEventArgs(BarItem item)
+    {
+    }
 }
 
 public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);

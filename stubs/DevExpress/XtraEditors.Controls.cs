@@ -11,7 +11,7 @@ public enum ButtonPredefines
 /// <summary>A button of an editor. Kept as a value.</summary>
 public class EditorButton
 {
-    public EditorButton(ButtonPredefines kind) => Kind = kind;
-
-    public ButtonPredefines Kind { get; }
+    public EditorButton(ButtonPredefines kind)
+    {
+    }
 }

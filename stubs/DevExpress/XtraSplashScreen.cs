@@ -22,12 +22,8 @@ public class SplashScreenManager : Component
     /// <summary>Kept for the designer; the instance itself shows nothing.</summary>
     public SplashScreenManager(Form parentForm, Type? splashFormType, bool useFadeIn, bool useFadeOut)
     {
-        ParentForm = parentForm;
-        SplashFormType = splashFormType;
     }
 
-    public Form ParentForm { get; }
-    public Type? SplashFormType { get; }
     public int ClosingDelay { get; set; }
 
     /// <summary>Shows a wait cursor over the control (and its children) until the handle is closed.

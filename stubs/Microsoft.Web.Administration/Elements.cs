@@ -48,8 +48,6 @@ namespace Microsoft.Web.Administration
 
         internal ConfigurationAttribute(XAttribute attribute) => _attribute = attribute;
 
-        public string Name => _attribute.Name.LocalName;
-
         public object Value
         {
             get => _attribute.Value;
@@ -57,22 +55,14 @@ namespace Microsoft.Web.Administration
         }
     }
 
-    public sealed class ConfigurationAttributeCollection : IEnumerable<ConfigurationAttribute>
+    public sealed class ConfigurationAttributeCollection
     {
         private readonly List<ConfigurationAttribute> _items;
 
         internal ConfigurationAttributeCollection(XElement element) =>
             _items = element.Attributes().Select(a => new ConfigurationAttribute(a)).ToList();
 
-        public int Count => _items.Count;
-
         public ConfigurationAttribute this[int index] => _items[index];
-
-        public ConfigurationAttribute this[string name] => _items.FirstOrDefault(a => a.Name == name);
-
-        public IEnumerator<ConfigurationAttribute> GetEnumerator() => _items.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     /// <summary>The whole file; sections are addressed by path, e.g. "system.webServer/globalModules".</summary>
@@ -114,8 +104,6 @@ namespace Microsoft.Web.Administration
         {
         }
 
-        public int Count => Element.Elements("add").Count();
-
         public IEnumerator<ConfigurationElement> GetEnumerator() =>
             Element.Elements("add").Select(e => new ConfigurationElement(e, Manager)).ToList().GetEnumerator();
 
@@ -136,8 +124,6 @@ namespace Microsoft.Web.Administration
         }
 
         public static char[] InvalidSiteNameCharacters() => (char[])InvalidCharacters.Clone();
-
-        public int Count => _sites.Elements("site").Count();
 
         /// <summary>The site of that name (case-insensitive), or null.</summary>
         public Site this[string name] =>
@@ -221,12 +207,6 @@ namespace Microsoft.Web.Administration
             set => this["name"] = value;
         }
 
-        public long Id
-        {
-            get => long.TryParse(Text("id"), out long id) ? id : 0;
-            set => this["id"] = value;
-        }
-
         /// <summary>Always true: every site lives in the one configuration file.</summary>
         public bool IsLocallyStored => true;
 
@@ -287,8 +267,6 @@ namespace Microsoft.Web.Administration
             _bindings = bindings;
             _manager = manager;
         }
-
-        public int Count => _bindings.Elements("binding").Count();
 
         public IEnumerator<Binding> GetEnumerator() =>
             _bindings.Elements("binding").Select(e => new Binding(e, _manager)).ToList().GetEnumerator();
@@ -353,8 +331,6 @@ namespace Microsoft.Web.Administration
             _manager = manager;
         }
 
-        public int Count => _site.Elements("application").Count();
-
         /// <summary>The application with that path (e.g. "/"), or null.</summary>
         public Application this[string path] =>
             _site.Elements("application").FirstOrDefault(e => string.Equals((string)e.Attribute("path"), path, StringComparison.OrdinalIgnoreCase)) is XElement e
@@ -393,8 +369,6 @@ namespace Microsoft.Web.Administration
             _manager = manager;
         }
 
-        public int Count => _application.Elements("virtualDirectory").Count();
-
         public IEnumerator<VirtualDirectory> GetEnumerator() =>
             _application.Elements("virtualDirectory").Select(e => new VirtualDirectory(e, _manager)).ToList().GetEnumerator();
 
@@ -407,12 +381,6 @@ namespace Microsoft.Web.Administration
         {
         }
 
-        public string Path
-        {
-            get => Text("path");
-            set => this["path"] = value;
-        }
-
         public string PhysicalPath
         {
             get => Text("physicalPath");
@@ -420,7 +388,7 @@ namespace Microsoft.Web.Administration
         }
     }
 
-    public sealed class ApplicationPoolCollection : IEnumerable<ApplicationPool>
+    public sealed class ApplicationPoolCollection
     {
         private readonly XElement _pools;
         private readonly ServerManager _manager;
@@ -430,8 +398,6 @@ namespace Microsoft.Web.Administration
             _pools = pools;
             _manager = manager;
         }
-
-        public int Count => _pools.Elements("add").Count();
 
         /// <summary>The pool of that name (case-insensitive), or null.</summary>
         public ApplicationPool this[string name] =>
@@ -469,23 +435,12 @@ namespace Microsoft.Web.Administration
                 element.Element.Remove();
             }
         }
-
-        public IEnumerator<ApplicationPool> GetEnumerator() =>
-            _pools.Elements("add").Select(e => new ApplicationPool(e, _manager)).ToList().GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public sealed class ApplicationPool : ConfigurationElement
     {
         internal ApplicationPool(XElement element, ServerManager manager) : base(element, manager)
         {
-        }
-
-        public string Name
-        {
-            get => Text("name");
-            set => this["name"] = value;
         }
 
         public ObjectState State => ParseState(Text("state"));
