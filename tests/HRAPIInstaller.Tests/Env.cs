@@ -145,8 +145,11 @@ static class Env
     /// </summary>
     public static UfMainForm Start(AppSettingsConfig saved = null, bool fresh = true)
     {
-        foreach (var file in new[] { "appsettingsconfig.json", "user.parameters.json" }.Where(_ => fresh))
-            File.Delete(Path.Combine(StartupPath, file));
+        if (fresh)
+        {
+            File.Delete(Path.Combine(StartupPath, "appsettingsconfig.json"));
+            File.Delete(Path.Combine(StartupPath, "user.parameters.json"));
+        }
         if (saved != null)
             FileService.SaveAppConfig(StartupPath, saved);
         FileService.CreateAppSettingsFile(StartupPath);

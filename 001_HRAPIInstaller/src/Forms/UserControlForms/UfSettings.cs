@@ -22,7 +22,6 @@ public partial class UfSettings : XtraUserControl
 
     private static UfMainForm mainForm { get; set; }
     private static SplashManager _splashManager;
-    private readonly ISettingsService _settingsService;
     private readonly IHRApiInstallerDirector _hrApiInstallerDirector;
     private readonly IApiInstallOnIISService _apiInstallOnIISService;
 
@@ -44,7 +43,6 @@ public partial class UfSettings : XtraUserControl
         _ownerForm = ParentForm;
         _OwnerControl = inControl;
         _splashManager = new SplashManager(_ownerForm, _OwnerControl);
-        _settingsService = settingsService;
         _hrApiInstallerDirector = hrApiInstallerDirector;
         _apiInstallOnIISService = apiInstallOnIISService;
         rtbResults.ReadOnly = true;
