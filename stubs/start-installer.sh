@@ -6,12 +6,16 @@
 #   3. UpdateServer/make-cert.sh    self-signed certificate for 127.0.0.1, trusted by Mono
 #   4. UpdateServer/update_server.py in the background on 127.0.0.1, log in
 #      $HRAPI_STUBS_HOME/update-server.log (stopped when the installer exits)
-#   5. mono HR.API.Installer.exe from its output folder, under `xvfb-run -a` when $DISPLAY is empty
+#   5. SqlServer/SqlServer.exe (the SQL Server stand-in) in the background on 127.0.0.1, handing on to
+#      the PostgreSQL at $HRAPI_PG_HOST:$HRAPI_PG_PORT, log in $HRAPI_STUBS_HOME/sql-server.log
+#      (stopped when the installer exits); the Server to type is 127.0.0.1,$HRAPI_SQLSERVER_PORT
+#   6. mono HR.API.Installer.exe from its output folder, under `xvfb-run -a` when $DISPLAY is empty
 # Arguments are passed on to the installer.
 #
 # Overridable from the environment (defaults shown):
 #   HRAPI_STUBS_HOME=$HOME/.hrapi-stubs
 #   HRAPI_UPDATE_PORT=8443
+#   HRAPI_SQLSERVER_PORT=1433  HRAPI_PG_HOST=127.0.0.1  HRAPI_PG_PORT=5432
 #   HRAPI_PACKAGES=$HRAPI_STUBS_HOME/packages         (DIR/<appNumber>/<version>.exe; created if missing)
 #   HRAPI_CERT_DIR=$HRAPI_STUBS_HOME/cert
 #   HRAPI_INSTALLER_DIR=<repo>/001_HRAPIInstaller/bin/Debug/net48
@@ -19,7 +23,7 @@
 #   IIS_APPHOST_CONFIG=$HRAPI_STUBS_HOME/applicationHost.config   (kept if set)
 #   HRAPI_UPDATE_ENDPOINT=https://127.0.0.1:$HRAPI_UPDATE_PORT/    (kept if set)
 #   MONO_IOMAP=all
-# Needs: dotnet, mono, python3, openssl, cert-sync, xvfb-run (when there is no display).
+# Needs: dotnet, mono, PostgreSQL running, python3, openssl, cert-sync, xvfb-run (when there is no display).
 set -euo pipefail
 
 stubs="$(cd "$(dirname "$0")" && pwd)"
@@ -27,6 +31,9 @@ root="$(dirname "$stubs")"
 
 HRAPI_STUBS_HOME="${HRAPI_STUBS_HOME:-$HOME/.hrapi-stubs}"
 HRAPI_UPDATE_PORT="${HRAPI_UPDATE_PORT:-8443}"
+HRAPI_SQLSERVER_PORT="${HRAPI_SQLSERVER_PORT:-1433}"
+HRAPI_PG_HOST="${HRAPI_PG_HOST:-127.0.0.1}"
+HRAPI_PG_PORT="${HRAPI_PG_PORT:-5432}"
 HRAPI_PACKAGES="${HRAPI_PACKAGES:-$HRAPI_STUBS_HOME/packages}"
 HRAPI_CERT_DIR="${HRAPI_CERT_DIR:-$HRAPI_STUBS_HOME/cert}"
 HRAPI_INSTALLER_DIR="${HRAPI_INSTALLER_DIR:-$root/001_HRAPIInstaller/bin/Debug/net48}"
@@ -49,21 +56,27 @@ fi
 "$stubs/UpdateServer/make-cert.sh" "$HRAPI_CERT_DIR"
 
 mkdir -p "$HRAPI_PACKAGES" "$HRAPI_STUBS_HOME" "$(dirname "$IIS_APPHOST_CONFIG")"
-log="$HRAPI_STUBS_HOME/update-server.log"
-: > "$log"
-python3 "$stubs/UpdateServer/update_server.py" --port "$HRAPI_UPDATE_PORT" --packages "$HRAPI_PACKAGES" \
-    --cert "$HRAPI_CERT_DIR/cert.pem" --key "$HRAPI_CERT_DIR/key.pem" > "$log" 2>&1 &
-server=$!
-trap 'kill "$server" 2>/dev/null || true; wait "$server" 2>/dev/null || true' EXIT
-
-# The server prints its "update server on" line once it listens; fail if it dies first.
-for _ in $(seq 100); do
-    grep -q "^update server on" "$log" && break
-    kill -0 "$server" 2>/dev/null || { cat "$log" >&2; echo "update server did not start" >&2; exit 1; }
-    sleep 0.1
-done
-grep -q "^update server on" "$log" || { echo "update server did not start in time" >&2; exit 1; }
-echo "update server (log $log): $(head -1 "$log")"
+servers=()
+trap 'kill "${servers[@]}" 2>/dev/null || true; wait 2>/dev/null || true' EXIT
+# Starts a stand-in server in the background; it prints its "... server on" line once it listens.
+start_server() { # $1 = log file, then the command
+    local log=$1; shift
+    : > "$log"
+    "$@" > "$log" 2>&1 &
+    servers+=($!)
+    for _ in $(seq 100); do
+        grep -q "server on" "$log" && break
+        kill -0 "$!" 2>/dev/null || { cat "$log" >&2; echo "$* did not start" >&2; exit 1; }
+        sleep 0.1
+    done
+    grep -q "server on" "$log" || { echo "$* did not start in time" >&2; exit 1; }
+    echo "$(head -1 "$log") (log $log)"
+}
+start_server "$HRAPI_STUBS_HOME/update-server.log" python3 "$stubs/UpdateServer/update_server.py" --port "$HRAPI_UPDATE_PORT" \
+    --packages "$HRAPI_PACKAGES" --cert "$HRAPI_CERT_DIR/cert.pem" --key "$HRAPI_CERT_DIR/key.pem"
+start_server "$HRAPI_STUBS_HOME/sql-server.log" mono "$stubs/SqlServer/bin/Debug/net48/SqlServer.exe" --port "$HRAPI_SQLSERVER_PORT" \
+    --pg-host "$HRAPI_PG_HOST" --pg-port "$HRAPI_PG_PORT"
+echo "SQL Server products: type Server 127.0.0.1,$HRAPI_SQLSERVER_PORT"
 
 echo "IIS_APPHOST_CONFIG=$IIS_APPHOST_CONFIG"
 echo "HRAPI_UPDATE_ENDPOINT=$HRAPI_UPDATE_ENDPOINT"

@@ -25,6 +25,8 @@ static class Env
 {
     public const string DbUser = "hrapi_test", DbPassword = "hrapi_test", DbName = "hrapi_test", DbHost = "127.0.0.1:5432";
     public static readonly string OracleConnString = $"User Id={DbUser};Password={DbPassword};Data Source={DbHost}/{DbName}";
+    /// <summary>The serial that APP.S1 holds, as the serial stand-in's Dec reads it.</summary>
+    public const string Serial = "ABCDEFGHIJKLMN";
     public static readonly string Root = FindRoot();
     public static string StartupPath => System.Windows.Forms.Application.StartupPath;
 
@@ -60,12 +62,35 @@ static class Env
         return services.BuildServiceProvider();
     }
 
+    /// <summary>
+    /// Table APP in the test database, with one row whose S1 holds the serial.
+    /// </summary>
     public static void EnsureAppTable()
     {
         using var connection = new NpgsqlConnection($"Host=127.0.0.1;Port=5432;Database={DbName};Username={DbUser};Password={DbPassword}");
         connection.Open();
-        using var command = new NpgsqlCommand("CREATE TABLE IF NOT EXISTS APP (PRODUCTNAME text, VERSION text, S1 text, S3 text)", connection);
+        using var command = new NpgsqlCommand("CREATE TABLE IF NOT EXISTS APP (PRODUCTNAME text, VERSION text, S1 text, S3 text); " +
+            "DELETE FROM APP; INSERT INTO APP (PRODUCTNAME, S1) VALUES ('payroll', @s1)", connection);
+        command.Parameters.AddWithValue("s1", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(Serial)));
         command.ExecuteNonQuery();
+    }
+
+    public static int FreePort()
+    {
+        var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    public static void WaitForPort(int port)
+    {
+        for (int i = 0; ; i++)
+        {
+            try { using var client = new TcpClient("127.0.0.1", port); break; }
+            catch (SocketException) when (i < 100) { Thread.Sleep(100); }
+        }
     }
 
     /// <summary>
@@ -177,20 +202,13 @@ public sealed class UpdateServer : IDisposable
 
     public UpdateServer()
     {
-        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Env.FreePort();
         string cert = Environment.GetEnvironmentVariable("HRAPI_CERT_DIR")
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".hrapi-stubs", "cert");
         process = Process.Start(new ProcessStartInfo("python3",
             $"\"{Env.Root}/stubs/UpdateServer/update_server.py\" --port {port} --packages \"{Packages}\" --cert \"{cert}/cert.pem\" --key \"{cert}/key.pem\"")
             { UseShellExecute = false });
-        for (int i = 0; ; i++)
-        {
-            try { using var client = new TcpClient("127.0.0.1", port); break; }
-            catch (SocketException) when (i < 100) { Thread.Sleep(100); }
-        }
+        Env.WaitForPort(port);
         Environment.SetEnvironmentVariable("HRAPI_UPDATE_ENDPOINT", $"https://127.0.0.1:{port}/");
     }
 
@@ -213,4 +231,25 @@ public sealed class UpdateServer : IDisposable
         process.Kill();
         Environment.SetEnvironmentVariable("HRAPI_UPDATE_ENDPOINT", null);
     }
+}
+
+/// <summary>
+/// The SQL Server stand-in on a free port, handing on to the test database's PostgreSQL; Server is
+/// what the installer's Server field takes.
+/// </summary>
+public sealed class SqlServer : IDisposable
+{
+    public readonly string Server;
+    readonly Process process;
+
+    public SqlServer()
+    {
+        int port = Env.FreePort();
+        process = Process.Start(new ProcessStartInfo("mono", $"\"{Env.Root}/stubs/SqlServer/bin/Debug/net48/SqlServer.exe\" --port {port}")
+            { UseShellExecute = false });
+        Env.WaitForPort(port);
+        Server = $"127.0.0.1,{port}";
+    }
+
+    public void Dispose() => process.Kill();
 }

@@ -180,14 +180,12 @@ public class FormsTests
 
         Ui.Run(async () =>
         {
+            // Started again with the saved settings file, which keeps the passwords encrypted.
             Env.Start(installation);
             var view = UfSettings._instance;
             var results = Ui.Field<RichTextBox>(view, "rtbResults");
-            Assert.Equal(Env.DbHost, Ui.Field<TextEdit>(view, "tbServer").Text);
-            Ui.Field<TextEdit>(view, "tbDatabasePassword").Text = "wrong";
-            Ui.Click(Ui.Field<SimpleButton>(view, "btnCheckConnection"));
-            checkResult = results.Text;
-            Ui.Field<TextEdit>(view, "tbDatabasePassword").Text = Env.DbPassword;
+            Assert.Equal((Env.DbHost, Env.DbPassword, "apipass"), (Ui.Field<TextEdit>(view, "tbServer").Text,
+                Ui.Field<TextEdit>(view, "tbDatabasePassword").Text, Ui.Field<TextEdit>(view, "tbAPIPassword").Text));
             Ui.Field<TextEdit>(view, "tbAPIUsername").Text = "newapi";
             Ui.Click(Ui.Field<SimpleButton>(view, "btnSave"));
             saveResult = results.Text;
@@ -195,10 +193,14 @@ public class FormsTests
             Ui.Click(Ui.Field<SimpleButton>(view, "btnMultipleUsers"));
             apiUser = Ui.Field<TextEdit>(view, "tbAPIUsername").Text;
             Ui.Click(Ui.Field<SimpleButton>(view, "btnInfoSettingsApi"));
+            string before = results.Text;
+            Ui.Field<TextEdit>(view, "tbDatabasePassword").Text = "wrong";
+            Ui.Click(Ui.Field<SimpleButton>(view, "btnCheckConnection"));
+            checkResult = results.Text.Substring(before.Length);
         }, addUsers, listUsers, readHelp);
 
         Assert.Contains("Αποτυχία σύνδεσης με την βάση δεδομένων.", checkResult);
-        Assert.Contains("Επιτυχής σύνδεση με την βάση δεδομένων.", saveResult.Replace(checkResult, ""));
+        Assert.Contains("Επιτυχής σύνδεση με την βάση δεδομένων.", saveResult);
         Assert.Contains("recycle του application pool πραγματοποιήθηκαν με επιτυχία", saveResult);
         var pool = XDocument.Load(Environment.GetEnvironmentVariable("IIS_APPHOST_CONFIG")).Descendants("add").Single(e => (string)e.Attribute("name") == "hrapi");
         Assert.Equal("1", (string)pool.Attribute("recycles"));

@@ -1,3 +1,4 @@
+using HR.API.Installer.Shared.Extension;
 using HR.API.Installer.Shared.Models.Settings;
 using HR.API.Installer.Shared.Services.Files;
 using HR.API.Installer.Shared.Services.IISService;
@@ -49,23 +50,46 @@ public class SharedServicesTests
     }
 
     [Fact]
-    public void OracleProductsAndEssCheckTheirDatabaseThroughTheOracleClient()
+    public void EveryProductChecksItsDatabaseThroughItsClient()
     {
         Env.EnsureAppTable();
+        using var sqlServer = new SqlServer();
         var director = Env.Services().GetRequiredService<IHRApiInstallerDirector>();
-        bool Connects(ProductGroup group, string password, out AppSettingsConfig settings)
+        bool Connects(ProductGroup group, string server, string password, out AppSettingsConfig settings)
         {
             settings = new AppSettingsConfig
             {
-                DatabaseServer = Env.DbHost, DatabaseName = Env.DbName, DatabaseUsername = Env.DbUser, DatabasePassword = password
+                DatabaseServer = server, DatabaseName = Env.DbName, DatabaseUsername = Env.DbUser, DatabasePassword = password
             };
             return director.HasDatabaseConnection(group, ref settings);
         }
 
-        Assert.True(Connects(ProductGroup.ScanHRMS_ORACLE, Env.DbPassword, out var settings));
+        Assert.True(Connects(ProductGroup.ScanHRMS_ORACLE, Env.DbHost, Env.DbPassword, out var settings));
         Assert.Contains($"Data Source={Env.DbHost}/{Env.DbName}", settings.ConnectionString);
-        Assert.True(Connects(ProductGroup.ESS, Env.DbPassword, out _));
-        Assert.False(Connects(ProductGroup.HCM_ORACLE, "wrong", out _));
+        Assert.True(Connects(ProductGroup.ESS, Env.DbHost, Env.DbPassword, out _));
+        Assert.False(Connects(ProductGroup.HCM_ORACLE, Env.DbHost, "wrong", out _));
+        Assert.True(Connects(ProductGroup.PylonHRM_MSSQL, sqlServer.Server, Env.DbPassword.Encrypt(), out settings));
+        Assert.Contains($"Data Source={sqlServer.Server}", settings.ConnectionString);
+        Assert.False(Connects(ProductGroup.HCM_MSSQL, sqlServer.Server, "wrong", out _));
+    }
+
+    [Fact]
+    public async Task PayrollSerialFromTheDatabaseReachesTheUpdateUrl()
+    {
+        Env.EnsureAppTable();
+        using var sqlServer = new SqlServer();
+        var updates = Env.Services().GetRequiredService<IUpdateFileService>();
+        // As the settings are bound from the saved file: the password encrypted.
+        var settings = new AppSettingsConfig
+        {
+            ProductKind = ProductKind.Pylon, DatabaseServer = sqlServer.Server, DatabaseName = Env.DbName,
+            DatabaseUsername = Env.DbUser, DatabasePassword = Env.DbPassword.Encrypt()
+        };
+
+        await updates.GetUpdateFile(settings, UpdateType.HRAPI_Installer, SetupActions.IsUpdate);
+
+        string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs", "updates.txt");
+        Assert.Contains("/updatefile/ABCD-EFGH-IJK/", File.ReadLines(log).Last(line => line.Contains("/updatefile/")));
     }
 
     [Fact]

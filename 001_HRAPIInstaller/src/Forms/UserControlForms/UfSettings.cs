@@ -51,9 +51,9 @@ public partial class UfSettings : XtraUserControl
         tbServer.Text = settings.DatabaseServer;
         tbDatabaseName.Text = settings.DatabaseName;
         tbDatabaseUsername.Text = settings.DatabaseUsername;
-        tbDatabasePassword.Text = settings.DatabasePassword;
+        tbDatabasePassword.Text = settings.DatabasePassword.Decrypt();
         tbAPIUsername.Text = settings.APIUsername;
-        tbAPIPassword.Text = settings.APIPassword;
+        tbAPIPassword.Text = settings.APIPassword.Decrypt();
     }
 
     private string ApiAppSettingsFile => Path.Combine(Program.myAppSettingsConfig.PathToInstall, "appsettings.json");

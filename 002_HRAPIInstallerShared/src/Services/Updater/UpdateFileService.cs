@@ -1,3 +1,4 @@
+using HR.API.Installer.Shared.Extension;
 using HR.API.Installer.Shared.Models;
 using HR.API.Installer.Shared.Models.Settings;
 using HR.API.Installer.Shared.Services.Files;
@@ -71,7 +72,7 @@ namespace HR.API.Installer.Shared.Services.Updater
             var appVersion = updateType == UpdateType.HRAPI ? (setupActions == SetupActions.IsInitSetup ? "0.0.0.0" : FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\CalneniaHR.API.exe")) : HR.API.Installer.Shared.Utilities.Utils.GetVersion();
             var update = new UpdateFile();
             string param = updateType == UpdateType.HRAPI && setupActions == SetupActions.IsInitSetup ? APPNumber.ToString() :
-                appSettingsConfig.ProductKind == ProductKind.Pylon ? _epsilonPayrollRepo.GetAppSerial(_sqlServerAdmin.GetSQLServerConnection(appSettingsConfig.DatabaseServer, appSettingsConfig.DatabaseUsername, appSettingsConfig.DatabasePassword, appSettingsConfig.DatabaseName)) : APPNumber.ToString();
+                appSettingsConfig.ProductKind == ProductKind.Pylon ? _epsilonPayrollRepo.GetAppSerial(_sqlServerAdmin.GetSQLServerConnection(appSettingsConfig.DatabaseServer, appSettingsConfig.DatabaseUsername, appSettingsConfig.DatabasePassword.Decrypt(), appSettingsConfig.DatabaseName)) : APPNumber.ToString();
             string url = $"{_endPoint}updatefile/{param}/{appVersion}/{APPNumber}";
             LogWriterClass.LogWrite(url);
             try
