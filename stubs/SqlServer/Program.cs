@@ -200,7 +200,8 @@ namespace SqlServer
                 db = null;
                 return Failure(reply, 18456, 14, $"Login failed for user '{user}'.");
             }
-            Console.WriteLine($"login '{user}' to '{db.Database}'");
+            string opened = db.Database;
+            Console.WriteLine($"login '{user}' to '{opened}'");
 
             reply.Token(0xAD, body =>
             {
@@ -209,7 +210,6 @@ namespace SqlServer
                 body.WriteBVarChar("SQL Server stand-in");
                 body.Write(new byte[] { 16, 0, 0, 0 });
             });
-            string opened = db.Database;
             reply.Token(0xE3, body =>
             {
                 body.Write((byte)1);                       // database
