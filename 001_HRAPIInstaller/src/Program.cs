@@ -37,8 +37,7 @@ internal static class Program
         // binds it into myAppSettingsConfig.
         HR.API.Installer.Shared.Services.Files.FileService.CreateAppSettingsFile(Application.StartupPath);
 
-        // Logs go beside the executable, not the working directory that appsettingsconfig.json is read
-        // from; the two can differ.
+        // Logs go beside the executable, as appsettingsconfig.json does.
         string exeDirectory = AppDomain.CurrentDomain.BaseDirectory;
         string logFilePath = Path.Combine(exeDirectory, "logs");
         Directory.CreateDirectory(logFilePath);
@@ -85,17 +84,17 @@ internal static class Program
         }
         finally
         {
-            // Ensure logger flushes and host gets disposed on exit
-            Log.CloseAndFlush();
-
-            // Stops and disposes only once Application.Run returns, after the logger is closed, so
-            // shutdown entries from hosted services are not written to file.
+            // Stops and disposes only once Application.Run returns, before the logger is closed, so
+            // shutdown entries from hosted services are still written to file.
             if (host != null)
             {
                 // StopAsync to gracefully stop hosted services
                 host.StopAsync().Wait();
                 host.Dispose();
             }
+
+            // Ensure logger flushes on exit
+            Log.CloseAndFlush();
         }
     }
 
@@ -188,9 +187,9 @@ internal static class Program
             .UseSerilog()
             .ConfigureAppConfiguration((context, config) =>
             {
-                // Uses the current directory, which is not always the exe folder where the
-                // settings file was created.
-                config.SetBasePath(Directory.GetCurrentDirectory())
+                // The exe folder, where the settings file was created, whatever the current
+                // directory is.
+                config.SetBasePath(Application.StartupPath)
                       .AddJsonFile("appsettingsconfig.json", optional: true, reloadOnChange: true)
                       .AddEnvironmentVariables();
             })

@@ -165,8 +165,9 @@ static class Env
 
     /// <summary>
     /// Starts the program as Main does, up to its main window (not shown, so that its Load runs
-    /// no checks): the settings file (given, else a cold start's, or the last start's when not
-    /// fresh), the host and the window; the views of an earlier start are forgotten.
+    /// no checks), from another folder than its own: the settings file (given, else a cold
+    /// start's, or the last start's when not fresh), the host and the window; the views of an
+    /// earlier start are forgotten.
     /// </summary>
     public static UfMainForm Start(AppSettingsConfig saved = null, bool fresh = true)
     {
@@ -178,7 +179,7 @@ static class Env
         if (saved != null)
             FileService.SaveAppConfig(StartupPath, saved);
         FileService.CreateAppSettingsFile(StartupPath);
-        Environment.CurrentDirectory = StartupPath;
+        Environment.CurrentDirectory = Path.GetTempPath();
         UfInstallation._instance = null;
         UfChooseInstallation._instance = null;
         UfSettings._instance = null;

@@ -101,7 +101,6 @@ public class FormsTests
 
         dialogs = Ui.Run(async () =>
         {
-            Application.OpenForms.OfType<WaitForm1>().ToList().ForEach(form => form.Close());
             Env.Start(fresh: false);
             var view = UfInstallation._instance;
             Assert.Equal("hrapi", Ui.Field<TextEdit>(view, "tbSiteName").Text);

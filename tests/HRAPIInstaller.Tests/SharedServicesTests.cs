@@ -1,8 +1,11 @@
 using HR.API.Installer.Shared.Extension;
+using HR.API.Installer.Shared.Models;
 using HR.API.Installer.Shared.Models.Settings;
+using HR.API.Installer.Shared.Services.ConnectivityService;
 using HR.API.Installer.Shared.Services.Files;
 using HR.API.Installer.Shared.Services.IISService;
 using HR.API.Installer.Shared.Services.Interfaces;
+using HR.API.Installer.Shared.Services.OSInfo;
 using HR.API.Installer.Shared.Services.Updater;
 using HR.API.Installer.Shared.Services.Validators;
 using HR.API.Installer.Shared.Utilities;
@@ -28,6 +31,13 @@ public class SharedServicesTests
         Assert.True(api.HasAdminRights);
         Assert.Equal("Η Έκδοση του λειτουργικού δεν υποστηρίζει την εγκατάσταση του HR.API", api.GetErrorMessage());
         Assert.Equal(2, api.Results.Count);
+
+        // Checks further down the chain: a port left unset is port 80, and Mono is no .NET 6.
+        Env.NewIis();
+        Env.AddSite("other", Env.NewDir(), 80);
+        var services = Env.Services();
+        Assert.False(services.GetRequiredService<IConnectivity>().CheckIfPortFree(new AppSettingsConfig()).Result);
+        Assert.False(services.GetRequiredService<IOsAdminService>().CheckIfExistsDotNetCoreRunTime().Result);
     }
 
     [Fact]
@@ -103,12 +113,15 @@ public class SharedServicesTests
         var api = await updates.GetUpdateFile(settings, UpdateType.HRAPI, SetupActions.IsInitSetup);
         var installer = await updates.GetUpdateFile(settings, UpdateType.HRAPI_Installer, SetupActions.IsUpdate);
         string folder = Env.NewDir();
+        // An older, larger package is still there.
+        File.WriteAllBytes(Path.Combine(folder, Utils.HRAPIupd), new byte[new FileInfo(package).Length + 100]);
 
         Assert.Equal((int)UpdateStatusType.On, api.Status);
         Assert.Equal("2.0.0.0", api.Version);
         Assert.Equal(0, installer.Status);
         Assert.True(await updates.GetUpdateBinary(folder, api, UpdateType.HRAPI));
         Assert.Equal(File.ReadAllBytes(package), File.ReadAllBytes(Path.Combine(folder, Utils.HRAPIupd)));
+        Assert.False(await updates.GetUpdateBinary(folder, new UpdateFile { Status = 1, FileUrl = api.FileUrl + ".missing" }, UpdateType.HRAPI));
     }
 
     [Fact]

@@ -1,9 +1,11 @@
+using DevExpress.XtraEditors;
 using HR.API.Installer.Forms;
 using HR.API.Installer.Forms.UserControlForms;
 using HR.API.Installer.Shared.Extension;
 using HR.API.Installer.Shared.Services.Files;
 using HR.API.Installer.Shared.Services.IISService;
 using HR.API.Installer.Shared.Utilities;
+using System.Diagnostics;
 using System.Reflection;
 
 namespace HRAPIInstaller.Tests;
@@ -47,6 +49,40 @@ public class UpdateTests
         Assert.Equal(Utils.GetAudience(), apiSettings.JWT.ValidAudience);
         Assert.Equal(Env.OracleConnString, apiSettings.Backend.ConnString.Decrypt());
         Assert.True(new AdminIIS().IsApplicationPoolRunning("hrapi"));
+
+        // A step that fails is a failed update: a file that cannot be replaced (a link into a
+        // folder that is not there), the API's settings file missing, too few files in the site.
+        server.AddPackage(19004, "2.0.0.0", Env.ApiFolder(Env.NewDir(), "2.0.0.0", 3));
+        foreach (var spoil in new Action<string>[] {
+            folder => { File.Delete(Path.Combine(folder, "file2.txt")); Process.Start("ln", $"-s /missing/file2.txt \"{folder}/file2.txt\"").WaitForExit(); },
+            folder => File.Delete(Path.Combine(folder, "appsettings.json")),
+            folder => Array.ForEach(Directory.GetFiles(folder, "file*.txt"), File.Delete) })
+        {
+            var failing = Env.ConnectedInstallation("1.0.0.0");
+            spoil(failing.PathToInstall);
+            Forget("HRAPI", Utils.HRAPIupd);
+            dialogs = Ui.Run(async () =>
+            {
+                Env.Start(failing).ShowUpdaterForm();
+                await Invoke(UfUpdate._instance, "CheckForUPD");
+            }, DialogResult.Yes, DialogResult.OK);
+            Assert.Equal("Αποτυχία εγκατάσταση κατά την αναβάθμιση.", dialogs.Last());
+        }
+
+        // A check that fails, clicked as the user does, shows its error.
+        using var sqlServer = new SqlServer();
+        var pylon = Env.ConnectedInstallation();
+        (pylon.ProductKind, pylon.DatabaseServer, pylon.DatabasePassword) = (ProductKind.Pylon, sqlServer.Server, "wrong");
+        bool answered = false;
+        dialogs = Ui.Run(async () =>
+        {
+            Env.Start(pylon).ShowUpdaterForm();
+            _ = UfUpdate._instance.Handle;
+            Ui.Click(Ui.Field<SimpleButton>(UfUpdate._instance, "btnCheckForUpdate"));
+            await Ui.Until(() => answered, 20);
+        }, (Action<Form>)(form => { answered = true; form.DialogResult = DialogResult.OK; }));
+
+        Assert.StartsWith("Σφάλμα ::Login failed", Assert.Single(dialogs));
     }
 
     [Fact]

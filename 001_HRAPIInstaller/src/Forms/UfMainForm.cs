@@ -353,6 +353,7 @@ public partial class UfMainForm : FluentDesignForm
 
                 if (iisSiteHRAPIResult != null && !iisSiteHRAPIResult.Result)
                 {
+                    hasExceptions = true;
                     UseWaitCursor = false;
                     return false;
                 }
@@ -366,6 +367,7 @@ public partial class UfMainForm : FluentDesignForm
                     hrapi = _hrApiInstallerDirector.GetApiAfterInstalled(ref Program.myAppSettingsConfig);
                     if (hrapi != null && !hrapi.IsValid)
                     {
+                        hasExceptions = true;
                         UseWaitCursor = false;
                         return false;
                     }
@@ -379,6 +381,7 @@ public partial class UfMainForm : FluentDesignForm
             {
                 rtbResults.Text = iisSiteHRAPIResult != null ? iisSiteHRAPIResult.Message : string.Empty;
                 UtilsInstaller.WriteToConsole(rtbResults.Text, Color.Red, rtbResults);
+                hasExceptions = true;
                 UseWaitCursor = false;
                 // Always false here, because this branch runs only when the stop result is null or
                 // unsuccessful.
@@ -445,9 +448,9 @@ public partial class UfMainForm : FluentDesignForm
         }
 
         UseWaitCursor = false;
-        // Reached only when the try finishes without returning. The value is the reopen result, so
-        // updated files with a pool that did not reopen still give false.
-        return iisSiteHRAPIResult.Result;
+        // Reached only when the try finishes without returning. False when finally found files
+        // that were not updated or a pool that did not reopen.
+        return !hasExceptions;
     }
 
     public bool TryMoveAPIFromTempFolderToWwwRoot(string destinationPath, RichTextBox rtbResults)
@@ -543,7 +546,7 @@ public partial class UfMainForm : FluentDesignForm
                     bool downloaded = false;
 
                     //to assure we are async...
-                    Task.Run(async () => downloaded = await _updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI_Installer)).Wait();
+                    downloaded = await _updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI_Installer);
 
                     if (downloaded)
                     {

@@ -39,7 +39,7 @@ namespace HR.API.Installer.Shared.Extension
         /// </summary>
         public static string? ExecuteWindowsCommand(string cmd)
         {
-            Process process = new Process();
+            using Process process = new Process();
             ProcessStartInfo startInfo = new ProcessStartInfo()
             {
                 WindowStyle = ProcessWindowStyle.Hidden,

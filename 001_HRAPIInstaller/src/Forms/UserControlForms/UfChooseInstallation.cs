@@ -38,7 +38,7 @@ namespace HR.API.Installer.Forms.UserControlForms
         {
             InitializeComponent();
             mainForm = _mainForm;
-            _ownerForm = ParentForm;
+            _ownerForm = _mainForm;
             _OwnerControl = inControl;
             _splashManager = new SplashManager(_ownerForm, _OwnerControl);
             _adminIIS = adminIIS;

@@ -67,7 +67,7 @@ namespace HR.API.Installer.Forms.UserControlForms
         {
             InitializeComponent();
             MainForm = _mainForm;
-            _ownerForm = ParentForm;
+            _ownerForm = _mainForm;
             _OwnerControl = inControl;
             _splashManager = new SplashManager(_ownerForm, _OwnerControl);
             rtbResults.ReadOnly = false;
@@ -158,11 +158,7 @@ namespace HR.API.Installer.Forms.UserControlForms
                 if (updFile != null && updFile.Status == (int)UpdateStatusType.On)
                 {
 
-                    var downloaded = false;
-                    Task.Run(async () =>
-                    {
-                        downloaded = await MainForm._updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI);
-                    }).Wait();
+                    var downloaded = await MainForm._updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI);
 
 
                     if (downloaded)
@@ -181,7 +177,7 @@ namespace HR.API.Installer.Forms.UserControlForms
                         else
                         {
                             Process.Start(filePath);
-                            Thread.Sleep(3000);
+                            await Task.Delay(3000);
                             await Task.Delay(3500);
                             success = true;
                         }
@@ -226,17 +222,12 @@ namespace HR.API.Installer.Forms.UserControlForms
                     return success;
                 }
 
-                var isDownloaded = false;
-                Task.Run(async () =>
-                {
-                    isDownloaded = await GetApiFromWeb();
-                }).Wait();
+                var isDownloaded = await GetApiFromWeb();
                 await Task.Delay(2000);
 
                 if (isDownloaded)
                 {
-                    SM.SetWaiterForm(InstallWebAPI);
-                    success = true;
+                    success = SM.SetWaiterFormAndReturn(InstallWebAPI);
                 }
 
 
@@ -344,12 +335,17 @@ namespace HR.API.Installer.Forms.UserControlForms
                     waitForm.Show();
                     Application.DoEvents();
 
-                    // Install ASP.NET Core
-                    await InstallHostingBundle();
-
-                    waitForm.Hide();
-                    // Close splash screen
-                    waitForm.Invoke(new Action(() => waitForm.Close()));
+                    try
+                    {
+                        // Install ASP.NET Core
+                        await InstallHostingBundle();
+                    }
+                    finally
+                    {
+                        waitForm.Hide();
+                        // Close splash screen
+                        waitForm.Invoke(new Action(() => waitForm.Close()));
+                    }
                 }
             }
         }
@@ -469,24 +465,24 @@ namespace HR.API.Installer.Forms.UserControlForms
             return new Tuple<bool, string>(result.IsValid, result.IsValid ? "" : "Παρακαλώ συμπληρώστε όλα τα πεδία");
         }
 
-        void InstallWebAPI()
+        bool InstallWebAPI()
         {
             // Do here all stuff related to api binaries
             if (!MainForm.TryMoveAPIFromTempFolderToWwwRoot(tbFilesLocation.Text + "\\" + tbSiteName.Text, rtbResults))
             {
-                return;
+                return false;
             }
 
             // DO here all stuff related to IIS
             if (!MainForm.AreIISConfigurationsSucceded(rtbResults))
             {
-                return;
+                return false;
             }
 
             // Do here all stuff related to appSettings.json
             FileService.SaveAppSettingsParameters(Application.StartupPath, Program.myAppSettingsConfig);
 
-            if (MainForm == null) return;
+            if (MainForm == null) return false;
 
             HRAPI _hrapi = null;
             if (Program.myAppSettingsConfig != null)
@@ -499,12 +495,13 @@ namespace HR.API.Installer.Forms.UserControlForms
                     rtbResults.ReadOnly = true;
                     rtbResults.ForeColor = System.Drawing.Color.Red;
 
-                    return;
+                    return false;
                 }
             }
             XtraMessageBox.Show(MainForm.lookAndFeelInfo, "Το Contoso HR API εγκαταστάθηκε με επιτυχία.", "Επιτυχής εγκατάσταση");
             MainForm.SetupFlyoutMenu();
             MainForm.ShowSettingsForm();
+            return true;
         }
 
         private void BtnSelectFolder_Click(object sender, EventArgs e)

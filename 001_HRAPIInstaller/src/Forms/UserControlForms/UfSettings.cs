@@ -40,7 +40,7 @@ public partial class UfSettings : XtraUserControl
     {
         InitializeComponent();
         mainForm = _mainForm;
-        _ownerForm = ParentForm;
+        _ownerForm = _mainForm;
         _OwnerControl = inControl;
         _splashManager = new SplashManager(_ownerForm, _OwnerControl);
         _hrApiInstallerDirector = hrApiInstallerDirector;

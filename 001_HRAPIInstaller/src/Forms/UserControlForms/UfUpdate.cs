@@ -28,7 +28,7 @@ public partial class UfUpdate : XtraUserControl
     {
         InitializeComponent();
         mainForm = _mainForm;
-        _ownerForm = ParentForm;
+        _ownerForm = _mainForm;
         _OwnerControl = inControl;
         _splashManager = new SplashManager(_ownerForm, _OwnerControl);
         _updateFileService = mainForm._updateFileService;
@@ -47,7 +47,7 @@ public partial class UfUpdate : XtraUserControl
                 rtbResults.Text = $"Λήψη αρχείων...";
                 try
                 {
-                    Task.Run<bool>(async () => downloaded = await _updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI)).Wait();
+                    downloaded = await _updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI);
                     if (downloaded)
                     {
                         string HRAPIupdpath = Path.Combine(Application.StartupPath, Utils.HRAPIupd);
@@ -85,9 +85,16 @@ public partial class UfUpdate : XtraUserControl
     {
         try
         {
-            BeginInvoke(new Action(() =>
+            BeginInvoke(new Action(async () =>
             {
-                _splashManager?.SetWaiterFormAndTask(CheckForUPD);
+                try
+                {
+                    await _splashManager.SetWaiterFormAndTask(CheckForUPD);
+                }
+                catch (Exception ex)
+                {
+                    XtraMessageBox.Show("Σφάλμα ::" + ex.Message);
+                }
             }));
         }
         catch (Exception ex)
@@ -97,7 +104,7 @@ public partial class UfUpdate : XtraUserControl
     }
 
     private OpenFileDialog openFileDialog;
-    private void btnFileUpdate_Click(object sender, EventArgs e)
+    private async void btnFileUpdate_Click(object sender, EventArgs e)
     {
         if (openFileDialog == null)
         {
@@ -119,7 +126,7 @@ public partial class UfUpdate : XtraUserControl
             try
             {
                 FileService.Unzip(openFileDialog.FileName);
-                mainForm.ReInstallHRAPI(Program.myAppSettingsConfig.PathToInstall, rtbResults, null);
+                await mainForm.ReInstallHRAPI(Program.myAppSettingsConfig.PathToInstall, rtbResults, null);
             }
             catch (Exception ex)
             {

@@ -95,7 +95,7 @@ namespace HR.API.Installer.Shared.Services.ConnectivityService
 
             try
             {
-                portNumber = Convert.ToInt32(appSettingsConfig.Port);
+                portNumber = int.Parse(appSettingsConfig.Port);
             }
             catch (Exception ex)
             {

@@ -498,8 +498,8 @@ namespace HR.API.Installer.Shared.Services.Files
         }
 
         /// <summary>
-        /// Copies the whole tree over the target; individual file failures are only logged and
-        /// skipped, so the copy may end up partial even though it reports success.
+        /// Copies the whole tree over the target; the first file that cannot be copied is logged and
+        /// stops the copy with its exception.
         /// </summary>
         private static void CopyDir(string from, string to, bool isConfigDirectory = false)
         {
@@ -537,6 +537,7 @@ namespace HR.API.Installer.Shared.Services.Files
                     catch (Exception ex)
                     {
                         Console.WriteLine($"Error copying file {file}: {ex.Message}");
+                        throw;
                     }
                 }
             }

@@ -23,7 +23,7 @@ namespace HR.API.Installer.Shared.Services.IISService
             {
                 // W3SVC is the World Wide Web Publishing service; an unknown service throws when
                 // Status is read, which is reported as IIS being absent.
-                ServiceController serviceController = new ServiceController("W3SVC");
+                using ServiceController serviceController = new ServiceController("W3SVC");
                 if (serviceController.ServiceName != null)
                 {
                     // Start only asks the service to start; success is reported without waiting
@@ -87,12 +87,11 @@ namespace HR.API.Installer.Shared.Services.IISService
         {
             ResultData resultData = new ResultData();
             Version IIS_Version = GetVersion();
-            // No return here, so a missing version falls through to the next check, which
-            // overwrites the message with the "version 8 or later" text.
             if (IIS_Version.Major == 0)
             {
                 resultData.Result = false;
                 resultData.Message = "Δεν είναι δυνατή η εύρεση της τρέχουσας έκδοσης του IIS!";
+                return resultData;
             }
             if (IIS_Version.Major < 8)
             {
@@ -171,8 +170,8 @@ namespace HR.API.Installer.Shared.Services.IISService
             bool hasWebHosting = false;
             string hostingDotNetCoreVersion;
 
-            // Reads 32-bit registry view updates and returns on the first key under a ".NET" entry
-            // whose path contains "ASP".
+            // Reads 32-bit registry view updates and returns true on the first key under a ".NET"
+            // entry whose path contains "ASP" and whose version is 6 or later.
             using (RegistryKey key = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(@"SOFTWARE\Microsoft\Updates"))
             {
                 if (key != null)
@@ -200,7 +199,7 @@ namespace HR.API.Installer.Shared.Services.IISService
                                                     // An empty digit string throws on index 0, and the
                                                     // loop moves on to the next key.
                                                     hasWebHosting = hostingDotNetCoreVersion is not null && !(((int)Char.GetNumericValue(hostingDotNetCoreVersion[0])) < 6);
-                                                    return hasWebHosting;
+                                                    if (hasWebHosting) return hasWebHosting;
                                                 }
                                                 catch (System.Exception)
                                                 {
@@ -267,7 +266,7 @@ namespace HR.API.Installer.Shared.Services.IISService
             {
                 try
                 {
-                    ServerManager serverManager = new ServerManager();
+                    using ServerManager serverManager = new ServerManager();
                     string currSite = appSettingsConfig.SiteName;
                     ApplicationPool applicationPool = serverManager.ApplicationPools[currSite];
                     Site site = serverManager.Sites[currSite];
@@ -307,7 +306,7 @@ namespace HR.API.Installer.Shared.Services.IISService
             StringBuilder stringBuilder = new StringBuilder();
             try
             {
-                ServerManager serverManager = new ServerManager();
+                using ServerManager serverManager = new ServerManager();
                 string currSite = appSettingsConfig.SiteName;
                 ApplicationPool applicationPool = serverManager.ApplicationPools[currSite];
                 if (applicationPool.State != ObjectState.Stopped)
@@ -351,7 +350,7 @@ namespace HR.API.Installer.Shared.Services.IISService
         /// <param name="appSettingsConfig"></param>
         public void RecycleApplicationPool(AppSettingsConfig appSettingsConfig)
         {
-            ServerManager serverManager = new ServerManager();
+            using ServerManager serverManager = new ServerManager();
             string currSite = appSettingsConfig.SiteName;
             ApplicationPool applicationPool = serverManager.ApplicationPools[currSite];
             applicationPool.Recycle();
@@ -364,7 +363,7 @@ namespace HR.API.Installer.Shared.Services.IISService
         /// </summary>
         public bool ChechIfSiteOpen(AppSettingsConfig appSettingsConfig)
         {
-            ServerManager serverManager = new ServerManager();
+            using ServerManager serverManager = new ServerManager();
             string currSite = appSettingsConfig.SiteName;
             Site site = serverManager.Sites[currSite];
             if (site.State == ObjectState.Started)
@@ -383,7 +382,7 @@ namespace HR.API.Installer.Shared.Services.IISService
         /// <returns>True /  False </returns>
         public bool SwitchSite(bool toOpen, AppSettingsConfig appSettingsConfig)
         {
-            ServerManager serverManager = new ServerManager();
+            using ServerManager serverManager = new ServerManager();
             string currSite = appSettingsConfig.SiteName;
             Site site = serverManager.Sites[currSite];
             if (site == null)
@@ -472,7 +471,7 @@ namespace HR.API.Installer.Shared.Services.IISService
             ResultData resultData = new ResultData();
             string siteName = string.IsNullOrEmpty(newSite) ? appSettingsConfig.SiteName : newSite;
 
-            ServerManager serverManager = new ServerManager();
+            using ServerManager serverManager = new ServerManager();
             if (serverManager.Sites[siteName] != null)
             {
                 resultData.Result = reverse;
@@ -522,7 +521,7 @@ namespace HR.API.Installer.Shared.Services.IISService
 
             string hrAPI = "CalneniaHR.API.exe";
             List<ServerInfo> foundedHrApis = new List<ServerInfo>();
-            ServerManager serverManager = new ServerManager();
+            using ServerManager serverManager = new ServerManager();
             foreach (Site site in serverManager.Sites)
             {
                 if (site.IsLocallyStored)
@@ -575,7 +574,7 @@ namespace HR.API.Installer.Shared.Services.IISService
 		{
 			try
 			{
-				var serviceController = new ServiceController("W3SVC"); // Service name: W3SVC
+				using var serviceController = new ServiceController("W3SVC"); // Service name: W3SVC
 
 				return serviceController.Status == ServiceControllerStatus.Running;
 			}

@@ -171,9 +171,8 @@ namespace HR.API.Installer.Shared.Services.IISService
 
             if (Directory.Exists(pathToInstall))
             {
-                // The non-recursive Delete throws if the folder is not empty, and that exception
-                // propagates to the caller.
-                Directory.Delete(pathToInstall);
+                // Removes the folder with everything in it.
+                Directory.Delete(pathToInstall, true);
             }
         }
 
@@ -283,7 +282,7 @@ namespace HR.API.Installer.Shared.Services.IISService
                 throw new Exception("Invalid pool name: '" + name + "'");
             }
 
-            ServerManager serverManager = new ServerManager();
+            using ServerManager serverManager = new ServerManager();
             // Add throws if a pool with this name already exists, so a second Start for the same
             // site fails here and is reported through the outer catch, not through the pool
             // failure message.
@@ -313,7 +312,7 @@ namespace HR.API.Installer.Shared.Services.IISService
                 throw new Exception("Invalid site name: '" + name + "'");
             }
 			
-            ServerManager serverManager = new ServerManager();
+            using ServerManager serverManager = new ServerManager();
             // The binding has the form "*:port:host", so with port "8080" and host "hr.local" it
             // becomes "*:8080:hr.local". An empty port gives "*::hr.local", which IIS does not
             // accept, so the caller's empty default ends up in the outer catch.
@@ -337,7 +336,7 @@ namespace HR.API.Installer.Shared.Services.IISService
             {
                 // Recycle acts on the running pool and CommitChanges writes any pending
                 // configuration.
-                ServerManager srm = new ServerManager();
+                using ServerManager srm = new ServerManager();
                 // A missing pool returns false without throwing, so callers show their recycle
                 // message.
                 if (srm.ApplicationPools[poolName] != null)

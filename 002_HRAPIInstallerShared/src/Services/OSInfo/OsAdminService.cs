@@ -54,9 +54,8 @@ namespace HR.API.Installer.Shared.Services.OSInfo
         {
             ResultData resultData = new ResultData();
             string dotNetDescription = RuntimeInformation.FrameworkDescription;
-            // Passes on any '6' anywhere in the description, e.g. ".NET 8.0.6" passes and ".NET
-            // 8.0.1" fails.
-            resultData.Result = dotNetDescription.Contains('6');
+            // Passes only on a version 6 runtime, e.g. ".NET 6.0.5"; ".NET 8.0.6" fails.
+            resultData.Result = dotNetDescription.StartsWith(".NET 6.");
             if (!resultData.Result)
             {
                 resultData.Message = "Δεν έχετε εγκαταστήσει .Net Core Runtime 6 ";

@@ -115,14 +115,14 @@ namespace HR.API.Installer.Shared.Services.Updater
                 byte[] bytes = await DownloadUpdateFile(updateFile);
                 var path = Path.Combine(appPath, updateType == UpdateType.HRAPI ? Utils.HRAPIupd : Utils.HRInstaller);
                 var updateFileName = new DirectoryInfo(path);
-                using (var outputFile = new BinaryWriter(File.OpenWrite(updateFileName.FullName)))
+                using (var outputFile = new BinaryWriter(File.Create(updateFileName.FullName)))
                 {
                     if (bytes != null)
                     {
                         outputFile.Write(bytes);
                         outputFile.Flush();
                     }
-                    return true;
+                    return bytes != null;
                 }
             }
             return false;

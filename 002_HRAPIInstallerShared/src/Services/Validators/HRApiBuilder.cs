@@ -162,6 +162,7 @@ namespace HR.API.Installer.Shared.Services.Validators
                     Message = e.Message,
                     NameOfRules = nameof(HasCorrectFilesCount)
                 };
+                _hrapiValidationRules.Results.Add(result);
                 return this;
             }
             return this;
@@ -240,6 +241,7 @@ namespace HR.API.Installer.Shared.Services.Validators
                     Message = e.Message,
                     NameOfRules = nameof(HasCorrectVersion)
                 };
+                _hrapiValidationRules.Results.Add(result);
                 return this;
             }
             return this;
@@ -555,6 +557,7 @@ namespace HR.API.Installer.Shared.Services.Validators
                     Message = e.Message,
                     NameOfRules = nameof(HasDirectoryAccess)
                 };
+                _hrapiValidationRules.Results.Add(result);
                 return this;
             }
         }
@@ -607,6 +610,7 @@ namespace HR.API.Installer.Shared.Services.Validators
                     Message = e.Message,
                     NameOfRules = nameof(HasMSSQLConnection)
                 };
+                _hrapiValidationRules.Results.Add(result);
                 return this;
             }
         }
@@ -635,6 +639,7 @@ namespace HR.API.Installer.Shared.Services.Validators
                     Message = e.Message,
                     NameOfRules = nameof(HasOracleSQLConnection)
                 };
+                _hrapiValidationRules.Results.Add(result);
                 return this;
             }
         }
