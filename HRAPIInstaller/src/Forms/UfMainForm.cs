@@ -32,7 +32,7 @@ public partial class UfMainForm : FluentDesignForm
     private readonly IApiInstallOnIISService _apiInstallOnIISService;
     private readonly ISettingsService _settingsService;
     public readonly IUpdateFileService _updateFileService;
-    public readonly IAdminIIS _adminIAdminIIS;
+    public readonly IAdminIIS _adminIIS;
     /// <summary>
     /// The doubled braces leave a literal {0} in the text, which string.Format fills with the
     /// trimmed version in CheckForInstallerUPD.
@@ -62,7 +62,7 @@ public partial class UfMainForm : FluentDesignForm
         _apiInstallOnIISService = apiInstallOnIISService;
         _settingsService = settingsService;
         _updateFileService = updateFileService;
-        _adminIAdminIIS = adminIIS;
+        _adminIIS = adminIIS;
 
         StartPosition = FormStartPosition.CenterScreen;
 
@@ -238,16 +238,16 @@ public partial class UfMainForm : FluentDesignForm
         try
         {
             // Same add-once pattern, with the IIS admin service passed in.
-            if (!ControlContainer.Controls.Contains(UfChooseInstallation.GetInstance(this, ControlContainer, _adminIAdminIIS)))
+            if (!ControlContainer.Controls.Contains(UfChooseInstallation.GetInstance(this, ControlContainer, _adminIIS)))
             {
-                ControlContainer.Controls.Add(UfChooseInstallation.GetInstance(this, ControlContainer, _adminIAdminIIS));
+                ControlContainer.Controls.Add(UfChooseInstallation.GetInstance(this, ControlContainer, _adminIIS));
                 if (UfChooseInstallation._instance is not null)
                 {
                     UfChooseInstallation._instance.Dock = DockStyle.Fill;
                     UfChooseInstallation._instance.BringToFront();
                 }
             }
-            if (ControlContainer.Controls.Contains(UfChooseInstallation.GetInstance(this, ControlContainer, _adminIAdminIIS)))
+            if (ControlContainer.Controls.Contains(UfChooseInstallation.GetInstance(this, ControlContainer, _adminIIS)))
             {
                 UfChooseInstallation._instance?.BringToFront();
             }
@@ -328,7 +328,7 @@ public partial class UfMainForm : FluentDesignForm
         {
             await Task.Delay(2000); //to close the pool site
 
-            iisSiteHRAPIResult = _adminIAdminIIS.OpenClosePoolSite(false, Program.myAppSettingsConfig);
+            iisSiteHRAPIResult = _adminIIS.OpenClosePoolSite(false, Program.myAppSettingsConfig);
             bool iisSiteHRAPIClosed = iisSiteHRAPIResult != null && iisSiteHRAPIResult.Result;
 
             // Files are moved only after this pause, and only if the stop reported success.
@@ -393,7 +393,7 @@ public partial class UfMainForm : FluentDesignForm
             await Task.Delay(2000); //to open again the pool site
 
             //Open pool site
-            iisSiteHRAPIResult = _adminIAdminIIS.OpenClosePoolSite(true, Program.myAppSettingsConfig);
+            iisSiteHRAPIResult = _adminIIS.OpenClosePoolSite(true, Program.myAppSettingsConfig);
 
             // Pause after reopening, before the installed file versions are read.
             await Task.Delay(3000);

@@ -191,13 +191,13 @@ namespace HR.API.Installer.Forms.UserControlForms
             {
                 try
                 {
-                    var selectedIndex = cmbApisInstalled.SelectedItem;
-                    if (selectedIndex != null)
+                    var selectedItem = cmbApisInstalled.SelectedItem;
+                    if (selectedItem != null)
                     {
                         // Matches by display name and takes the first hit. If nothing matches,
                         // serverInfo is null and the exception from ConnectedToApi is shown by the
                         // catch below.
-                        var serverInfo = getSites.Where(t =>t.ServerName == selectedIndex).FirstOrDefault();
+                        var serverInfo = getSites.Where(t =>t.ServerName == selectedItem).FirstOrDefault();
                         if (ConnectedToApi(serverInfo))
                         {
                             // The main form's menu is rebuilt only after a configuration has been

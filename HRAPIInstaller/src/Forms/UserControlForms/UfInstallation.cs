@@ -242,14 +242,14 @@ namespace HR.API.Installer.Forms.UserControlForms
                 {
 
                     // Ελεγχος αν το Application pool τρέχει 
-                    if (!MainForm._adminIAdminIIS.IsApplicationPoolRunning(Program.myAppSettingsConfig.SiteName))
+                    if (!MainForm._adminIIS.IsApplicationPoolRunning(Program.myAppSettingsConfig.SiteName))
                     {
-                        MainForm._adminIAdminIIS.SwitchSite(true, Program.myAppSettingsConfig);
-                        MainForm._adminIAdminIIS.RecycleApplicationPool(Program.myAppSettingsConfig);
+                        MainForm._adminIIS.SwitchSite(true, Program.myAppSettingsConfig);
+                        MainForm._adminIIS.RecycleApplicationPool(Program.myAppSettingsConfig);
                     }
 
                     // Επανέλεγχος αν το Application pool τρέχει 
-                    if (!MainForm._adminIAdminIIS.IsApplicationPoolRunning(Program.myAppSettingsConfig.SiteName))
+                    if (!MainForm._adminIIS.IsApplicationPoolRunning(Program.myAppSettingsConfig.SiteName))
                     {
                         MessageBox.Show("Το Application Pool δεν έχει ενεργοποιηθεί. Παρακαλώ ενεργοποιήστε το χειροκίνητα.", "Προσοχή",
                             MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -322,11 +322,11 @@ namespace HR.API.Installer.Forms.UserControlForms
         {
             if (!CheckAspNetModule())
             {
-                DialogResult result1 = XtraMessageBox.Show(
+                DialogResult dialogResult = XtraMessageBox.Show(
                "Η εφαρμογή απαιτεί εγκατάσταση .NET 8 Hosting Bundle για σωστή λειτουργία.\nΘέλετε να συνεχίσετε στην εγκατάσταση;",
                "Εγκατάσταση",
                MessageBoxButtons.YesNo);
-                if (result1 == DialogResult.Yes)
+                if (dialogResult == DialogResult.Yes)
                 {
                     // Create splash screen 
                     var waitForm = new WaitForm1();

@@ -179,19 +179,19 @@ namespace HR.API.Installer.Shared.Services.Files
         {
             if (!string.IsNullOrWhiteSpace(parameters.APIPassword))
             {
-                string encryptedConstr = parameters.APIPassword.Decrypt();
+                string decryptedPassword = parameters.APIPassword.Decrypt();
 
                 // The "*" marker is written unchanged so it keeps meaning "credentials replaced by
                 // the Users list".
-                string encryptedConnString = parameters.APIPassword == "*" ? "*" : encryptedConstr.Encrypt();
-                parameters.APIPassword = encryptedConnString;
+                string encryptedPassword = parameters.APIPassword == "*" ? "*" : decryptedPassword.Encrypt();
+                parameters.APIPassword = encryptedPassword;
             }
 
             if (!string.IsNullOrWhiteSpace(parameters.DatabasePassword))
             {
-                string decryptedConstr = parameters.DatabasePassword.Decrypt();
-                string encryptedConnString = decryptedConstr.Encrypt();
-                parameters.DatabasePassword = encryptedConnString;
+                string decryptedPassword = parameters.DatabasePassword.Decrypt();
+                string encryptedPassword = decryptedPassword.Encrypt();
+                parameters.DatabasePassword = encryptedPassword;
             }
             return parameters;
         }

@@ -126,11 +126,11 @@ namespace HR.API.Installer.Shared.Services.IISService
                 if (registryKey != null)
                 {
                     // The unboxing cast assumes DWORD values; a value of another type throws.
-                    int key = (int)registryKey.GetValue("MajorVersion", -1);
-                    int key2 = (int)registryKey.GetValue("MinorVersion", -1);
-                    if (key != -1 && key2 != -1)
+                    int majorVersion = (int)registryKey.GetValue("MajorVersion", -1);
+                    int minorVersion = (int)registryKey.GetValue("MinorVersion", -1);
+                    if (majorVersion != -1 && minorVersion != -1)
                     {
-                        version = new Version(key, key2);
+                        version = new Version(majorVersion, minorVersion);
                     }
                 }
             }

@@ -41,7 +41,7 @@ namespace HR.API.Installer.Shared.Services.Validators
             ProductGroup productGroup,
             ref AppSettingsConfig appSettingsConfig)
         {
-            var errorForRules = false;
+            var isValid = false;
             if (HasAdminRights().
                 _hrapiValidationRules.HasAdminRights &&
 
@@ -80,35 +80,35 @@ namespace HR.API.Installer.Shared.Services.Validators
                     case ProductGroup.ScanHRMS_ORACLE:
                     case ProductGroup.HCM_ORACLE:
                     case ProductGroup.ESS:
-                        errorForRules = HasOracleSQLConnection(productGroup, ref appSettingsConfig).
+                        isValid = HasOracleSQLConnection(productGroup, ref appSettingsConfig).
                             _hrapiValidationRules.HasOracleSQLServerConnection;
                         break;
                     case ProductGroup.PylonHRM_MSSQL:
                     case ProductGroup.PremiumHRM_MSSQL:
                     case ProductGroup.HCM_MSSQL:
                     case ProductGroup.SHR_MSSQL:
-                        errorForRules = HasMSSQLConnection(productGroup, ref appSettingsConfig).
+                        isValid = HasMSSQLConnection(productGroup, ref appSettingsConfig).
                         _hrapiValidationRules.HasMSSQLServerConnection;
                         break;
                 }
             }
-            _hrapiValidationRules.IsValid = errorForRules;
+            _hrapiValidationRules.IsValid = isValid;
             return _hrapiValidationRules;
         }
 
         public HRAPI BuildAfterInstalled(
             ref AppSettingsConfig appSettingsConfig)
         {
-            var errorForRules = false;
+            var isValid = false;
             if (HasCorrectFilesCount(appSettingsConfig).
                 _hrapiValidationRules.HasCorrectFilesCount &&
 
                 HasCorrectVersion(appSettingsConfig).
                 _hrapiValidationRules.HasCorrectVersion)
             {
-                errorForRules = true;
+                isValid = true;
             }
-            _hrapiValidationRules.IsValid = errorForRules;
+            _hrapiValidationRules.IsValid = isValid;
             return _hrapiValidationRules;
         }
 

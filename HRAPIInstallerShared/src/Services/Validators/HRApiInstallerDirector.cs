@@ -38,40 +38,40 @@ namespace HR.API.Installer.Shared.Services.Validators
             ProductGroup productGroup,
             ref AppSettingsConfig appSettingsConfig)
         {
-            var HRApiBuilder = new HRApiBuilder(
+            var hrApiBuilder = new HRApiBuilder(
                 _sqlServerAdmin,
                 _oracleServerAdmin,
                 _connectivity,
                 _checkIIS,
                 _checkOSVersion,
                 _apiInstallOnIISService);
-            return HRApiBuilder.Build(productGroup, ref appSettingsConfig);
+            return hrApiBuilder.Build(productGroup, ref appSettingsConfig);
         }
 
         public HRAPI GetApiAfterInstalled(ref AppSettingsConfig appSettingsConfig)
         {
-            var HRApiBuilder = new HRApiBuilder(
+            var hrApiBuilder = new HRApiBuilder(
                 _sqlServerAdmin,
                 _oracleServerAdmin,
                 _connectivity,
                 _checkIIS,
                 _checkOSVersion,
                 _apiInstallOnIISService);
-            return HRApiBuilder.BuildAfterInstalled(ref appSettingsConfig);
+            return hrApiBuilder.BuildAfterInstalled(ref appSettingsConfig);
         }
 
         public bool HasDatabaseConnection(
             ProductGroup productGroup,
             ref AppSettingsConfig appSettingsConfig)
         {
-            var HRApiBuilder = new HRApiBuilder(
+            var hrApiBuilder = new HRApiBuilder(
                 _sqlServerAdmin,
                 _oracleServerAdmin,
                 _connectivity,
                 _checkIIS,
                 _checkOSVersion,
                 _apiInstallOnIISService);
-            return HRApiBuilder.HasDatabaseConnection(productGroup, ref appSettingsConfig);
+            return hrApiBuilder.HasDatabaseConnection(productGroup, ref appSettingsConfig);
         }
     }
 }
