@@ -35,14 +35,12 @@ internal static class Program
     {
         // Written before the host is built, since CreateHostBuilder loads appsettingsconfig.json and
         // binds it into myAppSettingsConfig.
-        HR.API.Installer.Shared.Services.Files.FileService.CreateAppSettingsFile(Application.StartupPath);
+        FileService.CreateAppSettingsFile(Application.StartupPath);
 
         // Logs go beside the executable, as appsettingsconfig.json does.
         string exeDirectory = AppDomain.CurrentDomain.BaseDirectory;
         string logFilePath = Path.Combine(exeDirectory, "logs");
         Directory.CreateDirectory(logFilePath);
-
-        ServiceCollection services = new ServiceCollection();
 
         // Any start-up or UI exception ends here as a Fatal entry, so the process exits quietly
         // instead of crashing with a dialog.
@@ -125,7 +123,7 @@ internal static class Program
 
             if (dialogResult == DialogResult.Yes)
             {
-                var waitForm = new HR.API.Installer.Forms.WaitForm1();
+                var waitForm = new WaitForm1();
                 waitForm.SetCaption("Εγκατάσταση .NET 8");
                 waitForm.SetDescription("Κατεβάζεται και εγκαθίσταται...");
                 waitForm.Show();

@@ -137,7 +137,7 @@ namespace HR.API.Installer.Forms.UserControlForms
                                 // "ORCL". Without a slash the whole value becomes the server and
                                 // the database stays empty. Segments after the second are dropped.
                                 var parts = connOracleBackend.DataSource.Split('/');
-                                if (parts.Length > 0 && parts.Count() > 1)
+                                if (parts.Length > 1)
                                 {
                                     epsilon = parts[0];
                                     epsilonInstance = parts[1];
@@ -180,7 +180,7 @@ namespace HR.API.Installer.Forms.UserControlForms
                 // The in-memory configuration is set before saving, so it is already replaced even
                 // if the save throws.
                 Program.myAppSettingsConfig = apiAppSettings;
-                FileService.SaveAppConfig(System.Windows.Forms.Application.StartupPath,apiAppSettings);
+                FileService.SaveAppConfig(Application.StartupPath,apiAppSettings);
                 retValue = true;
             }
             return retValue;

@@ -78,7 +78,7 @@ namespace HR.API.Installer.Forms.UserControlForms
             DoInitilizations();
 
             // needed cause designer has a bug while moving the control c*
-            tbPort.Text = tbPort.Text.ToString().Replace(",", "");
+            tbPort.Text = tbPort.Text.Replace(",", "");
         }
 
         void DoInitilizations()
@@ -493,7 +493,7 @@ namespace HR.API.Installer.Forms.UserControlForms
                     rtbResults.ReadOnly = false;
                     rtbResults.Text = Environment.NewLine + _hrapi.GetErrorMessage();
                     rtbResults.ReadOnly = true;
-                    rtbResults.ForeColor = System.Drawing.Color.Red;
+                    rtbResults.ForeColor = Color.Red;
 
                     return false;
                 }

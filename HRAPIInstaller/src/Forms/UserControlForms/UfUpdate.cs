@@ -38,7 +38,7 @@ public partial class UfUpdate : XtraUserControl
     private async Task CheckForUPD()
     {
         UpdateFile updFile = await _updateFileService.GetUpdateFile(Program.myAppSettingsConfig, UpdateType.HRAPI, SetupActions.IsUpdate);
-        if (updFile != null && updFile.Status == 1)
+        if (updFile != null && updFile.Status == (int)UpdateStatusType.On)
         {
             var result = XtraMessageBox.Show("Βρέθηκε νέα έκδοση HRAPI. Θέλετε να γίνει ενημέρωση;", "Ενημέρωση", MessageBoxButtons.YesNo);
             if (result == DialogResult.Yes)
@@ -61,8 +61,7 @@ public partial class UfUpdate : XtraUserControl
                         }
                         else
                         {
-                            string rtbmsg = "Έναρξη εγκατάστασης..." + Environment.NewLine;
-                            rtbResults.Text = rtbmsg;
+                            rtbResults.Text = "Έναρξη εγκατάστασης..." + Environment.NewLine;
                             Process.Start(HRAPIupdpath);
                             await mainForm.ReInstallHRAPI(Program.myAppSettingsConfig.PathToInstall, rtbResults, updFile.Version);            
                         }

@@ -198,7 +198,7 @@ namespace HR.API.Installer.Shared.Services.IISService
                                                 {
                                                     // An empty digit string throws on index 0, and the
                                                     // loop moves on to the next key.
-                                                    hasWebHosting = hostingDotNetCoreVersion is not null && !(((int)Char.GetNumericValue(hostingDotNetCoreVersion[0])) < 6);
+                                                    hasWebHosting = hostingDotNetCoreVersion is not null && !(Char.GetNumericValue(hostingDotNetCoreVersion[0]) < 6);
                                                     if (hasWebHosting) return hasWebHosting;
                                                 }
                                                 catch (System.Exception)

@@ -428,7 +428,7 @@ namespace HR.API.Installer.Shared.Services.IISService
             if (appSettingsConfig == null)
                 return false;
 
-            ResultData resultData = HR.API.Installer.Shared.Services.Files.FileService.ChangeAppSettingsJsonFile(appSettingsConfig);
+            ResultData resultData = FileService.ChangeAppSettingsJsonFile(appSettingsConfig);
 
             return resultData.Result;
         }

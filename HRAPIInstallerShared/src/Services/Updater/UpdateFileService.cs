@@ -37,7 +37,7 @@ namespace HR.API.Installer.Shared.Services.Updater
             try
             {
 
-                if (updateFile != null && updateFile.Status == 1 && updateFile.FileUrl != null)
+                if (updateFile != null && updateFile.Status == (int)UpdateStatusType.On && updateFile.FileUrl != null)
                 {
                     var url = updateFile.FileUrl.StartsWith("http://", StringComparison.OrdinalIgnoreCase)
                         ? "https://" + updateFile.FileUrl.Substring("http://".Length)
@@ -69,7 +69,7 @@ namespace HR.API.Installer.Shared.Services.Updater
         {
 
             var APPNumber = updateType == UpdateType.HRAPI ? 19004 : 19005;
-            var appVersion = updateType == UpdateType.HRAPI ? (setupActions == SetupActions.IsInitSetup ? "0.0.0.0" : FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\CalneniaHR.API.exe")) : HR.API.Installer.Shared.Utilities.Utils.GetVersion();
+            var appVersion = updateType == UpdateType.HRAPI ? (setupActions == SetupActions.IsInitSetup ? "0.0.0.0" : FileService.GetFileVersion(appSettingsConfig.PathToInstall + "\\CalneniaHR.API.exe")) : Utils.GetVersion();
             var update = new UpdateFile();
             string param = updateType == UpdateType.HRAPI && setupActions == SetupActions.IsInitSetup ? APPNumber.ToString() :
                 appSettingsConfig.ProductKind == ProductKind.Pylon ? _epsilonPayrollRepo.GetAppSerial(_sqlServerAdmin.GetSQLServerConnection(appSettingsConfig.DatabaseServer, appSettingsConfig.DatabaseUsername, appSettingsConfig.DatabasePassword.Decrypt(), appSettingsConfig.DatabaseName)) : APPNumber.ToString();
@@ -86,7 +86,7 @@ namespace HR.API.Installer.Shared.Services.Updater
                         {
                             var result = JsonConvert.DeserializeObject<UpdateFile>
                                 (await res.Content.ReadAsStringAsync());
-                            if (result != null && result != null)
+                            if (result != null)
                             {
                                 update = result;
                             }
@@ -110,12 +110,11 @@ namespace HR.API.Installer.Shared.Services.Updater
             UpdateFile updateFile,
             UpdateType updateType)
         {
-            if (updateFile != null && updateFile.Status == 1)
+            if (updateFile != null && updateFile.Status == (int)UpdateStatusType.On)
             {
                 byte[] bytes = await DownloadUpdateFile(updateFile);
                 var path = Path.Combine(appPath, updateType == UpdateType.HRAPI ? Utils.HRAPIupd : Utils.HRInstaller);
-                var updateFileName = new DirectoryInfo(path);
-                using (var outputFile = new BinaryWriter(File.Create(updateFileName.FullName)))
+                using (var outputFile = new BinaryWriter(File.Create(path)))
                 {
                     if (bytes != null)
                     {
