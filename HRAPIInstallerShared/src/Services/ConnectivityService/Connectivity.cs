@@ -103,7 +103,7 @@ namespace HR.API.Installer.Shared.Services.ConnectivityService
             }
 
             using var manager = new ServerManager();
-            bool portIsReachable = true;
+            bool portIsFree = true;
             foreach (Site site in manager.Sites)
             {
                 foreach (Binding b in site.Bindings)
@@ -119,7 +119,7 @@ namespace HR.API.Installer.Shared.Services.ConnectivityService
 
                         if (bindingParts.Length == 3 && bindingParts[1] == portNumber.ToString())
                         {
-                            portIsReachable = false;
+                            portIsFree = false;
                             // Ends only the inner loop; the remaining sites are still scanned,
                             // with the same result.
                             break;
@@ -129,7 +129,7 @@ namespace HR.API.Installer.Shared.Services.ConnectivityService
             }
 
 
-            if (!portIsReachable)
+            if (!portIsFree)
             {
                 resultTemp.Result = false;
                 resultTemp.Message = "Δεν μπορεί να χρησιμοποιηθεί ο IIS γιατί η port " + portNumber.ToString() + " χρησιμοποιείται από άλλη εφαρμογή!";
