@@ -52,7 +52,7 @@ public class UpdateTests
 
         // A step that fails is a failed update: a file that cannot be replaced (a link into a
         // folder that is not there), the API's settings file missing, too few files in the site.
-        server.AddPackage(19004, "2.0.0.0", Env.ApiFolder(Env.NewDir(), "2.0.0.0", 3));
+        string package = server.AddPackage(19004, "2.0.0.0", Env.ApiFolder(Env.NewDir(), "2.0.0.0", 3));
         foreach (var spoil in new Action<string>[] {
             folder => { File.Delete(Path.Combine(folder, "file2.txt")); Process.Start("ln", $"-s /missing/file2.txt \"{folder}/file2.txt\"").WaitForExit(); },
             folder => File.Delete(Path.Combine(folder, "appsettings.json")),
@@ -68,6 +68,23 @@ public class UpdateTests
             }, DialogResult.Yes, DialogResult.OK);
             Assert.Equal("Αποτυχία εγκατάσταση κατά την αναβάθμιση.", dialogs.Last());
         }
+
+        // A package listed whose file is gone when it is downloaded, clicked as the user does:
+        // the results box tells it and the site is left as it was.
+        var notDownloaded = Env.ConnectedInstallation("1.0.0.0");
+        Func<string> siteFiles = () => string.Join("|", Directory.GetFiles(notDownloaded.PathToInstall).OrderBy(f => f)
+            .Select(f => f + ":" + Convert.ToBase64String(File.ReadAllBytes(f))));
+        string before = siteFiles();
+        Forget("HRAPI", Utils.HRAPIupd);
+        dialogs = Ui.Run(async () =>
+        {
+            Env.Start(notDownloaded).ShowUpdaterForm();
+            _ = UfUpdate._instance.Handle;
+            Ui.Click(Ui.Field<SimpleButton>(UfUpdate._instance, "btnCheckForUpdate"));
+            await Ui.Until(() => Ui.Field<RichTextBox>(UfUpdate._instance, "rtbResults").Text == "Το αρχείο δεν υπάρχει ή είναι μικρότερο από 5MB.", 20);
+        }, (Action<Form>)(form => { File.Delete(package); form.DialogResult = DialogResult.Yes; }));
+        Assert.Equal("Βρέθηκε νέα έκδοση HRAPI. Θέλετε να γίνει ενημέρωση;", Assert.Single(dialogs));
+        Assert.Equal(before, siteFiles());
 
         // A check that fails, clicked as the user does, shows its error.
         using var sqlServer = new SqlServer();

@@ -48,23 +48,20 @@ public partial class UfUpdate : XtraUserControl
                 try
                 {
                     downloaded = await _updateFileService.GetUpdateBinary(Application.StartupPath, updFile, UpdateType.HRAPI);
-                    if (downloaded)
+                    string HRAPIupdpath = Path.Combine(Application.StartupPath, Utils.HRAPIupd);
+                    FileInfo fInfo = new FileInfo(HRAPIupdpath);
+                    long FileSize = downloaded ? fInfo.Length : 0;
+                    if (FileSize == 0 || FileSize < 5_242_880)
                     {
-                        string HRAPIupdpath = Path.Combine(Application.StartupPath, Utils.HRAPIupd);
-                        FileInfo fInfo = new FileInfo(HRAPIupdpath);
-                        long FileSize = fInfo.Length;
-                        if (FileSize == 0 || FileSize < 5_242_880)
-                        {
-                            Exception er = new Exception(@"Το αρχείο δεν υπάρχει ή είναι μικρότερο από 5MB.");
-                            rtbResults.Text = er.Message;
-                            throw er;
-                        }
-                        else
-                        {
-                            rtbResults.Text = "Έναρξη εγκατάστασης..." + Environment.NewLine;
-                            Process.Start(HRAPIupdpath);
-                            await mainForm.ReInstallHRAPI(Program.myAppSettingsConfig.PathToInstall, rtbResults, updFile.Version);            
-                        }
+                        Exception er = new Exception(@"Το αρχείο δεν υπάρχει ή είναι μικρότερο από 5MB.");
+                        rtbResults.Text = er.Message;
+                        throw er;
+                    }
+                    else
+                    {
+                        rtbResults.Text = "Έναρξη εγκατάστασης..." + Environment.NewLine;
+                        Process.Start(HRAPIupdpath);
+                        await mainForm.ReInstallHRAPI(Program.myAppSettingsConfig.PathToInstall, rtbResults, updFile.Version);            
                     }
                 }
                 catch (Exception ex)
